@@ -1,0 +1,206 @@
+namespace Mellavia
+{
+	/// <summary>
+	/// UI用コード表
+	/// </summary>
+	public enum UIStringID {
+		//-----------------------チュートリアル-----------------//
+		ID_MAOU_TUTORIAL_1a,
+		/// <summary>
+		/// IDs are implicit and consecutive, so inserting one shifts every later value; the string
+		/// table must match this order.
+		/// </summary>
+		ID_MAOU_TUTORIAL_1b,
+		ID_MAOU_TUTORIAL_1c,
+		ID_MAOU_TUTORIAL_1d,
+		ID_MAOU_TUTORIAL_2a,
+		ID_MAOU_TUTORIAL_2b,
+		ID_MAOU_TUTORIAL_2c,
+		ID_MAOU_TUTORIAL_2d,
+		ID_MAOU_TUTORIAL_2e,
+		ID_MAOU_TUTORIAL_2f,
+		ID_MAOU_TUTORIAL_2g,
+		ID_MAOU_TUTORIAL_2h,
+		ID_MAOU_TUTORIAL_2i,
+		ID_MAOU_TUTORIAL_2j,
+		ID_MAOU_TUTORIAL_3a,
+		ID_MAOU_TUTORIAL_3b,
+		ID_MAOU_TUTORIAL_3c,
+		ID_MAOU_TUTORIAL_3d,
+		ID_MAOU_TUTORIAL_4a,
+		ID_MAOU_TUTORIAL_4b,
+		ID_MAOU_TUTORIAL_4c,
+		ID_MAOU_TUTORIAL_4d,
+		ID_MAOU_TUTORIAL_4e,
+		ID_MAOU_TUTORIAL_5a,
+		ID_MAOU_TUTORIAL_5b,
+		ID_MAOU_TUTORIAL_5c,
+		ID_MAOU_TUTORIAL_5d,
+		ID_MAOU_TUTORIAL_5e,
+		ID_MAOU_TUTORIAL_5f,
+		ID_MAOU_TUTORIAL_5g,
+		ID_MAOU_TUTORIAL_5h,
+		ID_MAOU_TUTORIAL_6a,
+		ID_MAOU_TUTORIAL_6b,
+		ID_MAOU_TUTORIAL_6c,
+		ID_MAOU_TUTORIAL_6d,
+		ID_MAOU_TUTORIAL_6e,
+		ID_MAOU_TUTORIAL_6f,
+		ID_MAOU_TUTORIAL_6g,
+		ID_MAOU_TUTORIAL_6h,
+		ID_MAOU_TUTORIAL_6i,
+		ID_MAOU_TUTORIAL_6j,
+		ID_MAOU_TUTORIAL_6k,
+		ID_MAOU_TUTORIAL_6l,
+		ID_MAOU_TUTORIAL_6m,
+		ID_MAOU_TUTORIAL_6n,
+		ID_MAOU_TUTORIAL_6o,
+
+		//-----------------------メニュー-----------------//
+		ID_MAOU_MENU_TRAINING,
+		ID_MAOU_MENU_NORMAL,
+		ID_MAOU_MENU_BOSS,
+		ID_MAOU_MENU_CONFIG,
+		ID_MAOU_MENU_EXTRA,
+
+		//-----------------------ゲームオーバー-----------------//
+		ID_MAOU_GAMEOVER_01,
+		ID_MAOU_GAMEOVER_02,
+		ID_MAOU_GAMEOVER_03,
+		ID_MAOU_GAMEOVER_04,
+		ID_MAOU_GAMEOVER_05,
+		ID_MAOU_GAMEOVER_06,
+		ID_MAOU_GAMEOVER_07,
+		ID_MAOU_GAMEOVER_08,
+		ID_MAOU_GAMEOVER_09,
+		ID_MAOU_GAMEOVER_10,
+
+		//-----------------------エンドレス敗北-----------------//
+		ID_MAOU_HERO_DEAD_01,
+		ID_MAOU_HERO_DEAD_02,
+		ID_MAOU_HERO_DEAD_03,
+		ID_MAOU_HERO_DEAD_04,
+		ID_MAOU_HERO_DEAD_05,
+		ID_MAOU_HERO_DEAD_06,
+		ID_MAOU_HERO_DEAD_07,
+		ID_MAOU_HERO_DEAD_08,
+		ID_MAOU_HERO_DEAD_09,
+		ID_MAOU_HERO_DEAD_10,
+		//-----------------------エンドレスローディング-----------------//
+		ID_MAOU_LOADING_01,
+		ID_MAOU_LOADING_02,
+		ID_MAOU_LOADING_03,
+		ID_MAOU_LOADING_04,
+		ID_MAOU_LOADING_05,
+		ID_MAOU_LOADING_06,
+		ID_MAOU_LOADING_07,
+		ID_MAOU_LOADING_08,
+		ID_MAOU_LOADING_09,
+		ID_MAOU_LOADING_10,
+		ID_MAOU_LOADING_11,
+		ID_MAOU_LOADING_12,
+		//-----------------------エンディング-----------------//
+		ID_MAOU_ENDING_NORMAL,
+		ID_MAOU_ENDING_EXTRA_OPEN,
+		ID_MAOU_ENDING_EXTRA,
+
+		//-----------------------リザルト-----------------//
+		ID_MAOU_RESULT_SS,
+		ID_MAOU_RESULT_S,
+		ID_MAOU_RESULT_A,
+		ID_MAOU_RESULT_B,
+		ID_MAOU_RESULT_C,
+		ID_MAOU_RESULT_D,
+
+		//-----------------------タイトル-----------------//
+		ID_MAOU_TITLE_TOUCH,
+
+		//-----------------------魔王戦-----------------//
+		ID_MAOU_BOSS_START,
+		ID_MAOU_BOSS_CLEAR,
+		ID_MAOU_BOSS_GAMEOVER,
+		ID_MAOU_BOSS_TIMEOVER,
+
+		//-----------------------エンドレス-----------------//
+		ID_MAOU_HERO_START_01,
+		ID_MAOU_HERO_START_02,
+		ID_MAOU_HERO_START_03,
+		ID_MAOU_HERO_START_04,
+		ID_MAOU_HERO_START_05,
+		ID_MAOU_HERO_START_06,
+		ID_MAOU_HERO_START_07,
+		ID_MAOU_HERO_START_08,
+		ID_MAOU_HERO_START_09,
+		ID_MAOU_HERO_START_10,
+		ID_MAOU_BOSS_START_01,
+		ID_MAOU_BOSS_START_02,
+		ID_MAOU_BOSS_START_03,
+		ID_MAOU_BOSS_START_04,
+		ID_MAOU_BOSS_START_05,
+		ID_MAOU_BOSS_START_06,
+		ID_MAOU_BOSS_START_07,
+		ID_MAOU_BOSS_START_08,
+		ID_MAOU_BOSS_START_09,
+		ID_MAOU_BOSS_START_10,
+		ID_MAOU_BOSS_DEAD_01,
+		ID_MAOU_BOSS_DEAD_02,
+		ID_MAOU_BOSS_DEAD_03,
+		ID_MAOU_BOSS_DEAD_04,
+		ID_MAOU_BOSS_DEAD_05,
+		ID_MAOU_BOSS_DEAD_06,
+		ID_MAOU_BOSS_DEAD_07,
+		ID_MAOU_BOSS_DEAD_08,
+		ID_MAOU_BOSS_DEAD_09,
+		ID_MAOU_BOSS_DEAD_10,
+		//-----------------------Crieイベント一般コマンド-----------------//
+		ID_CMNDLG_BUTTON1,
+		ID_CMNDLG_BUTTON2,
+		ID_CMNDLG_MSG_01,
+		ID_CMNDLG_MSG_02,
+		/// <summary>
+		/// Common dialog texts: two button labels and four messages.
+		/// </summary>
+		ID_CMNDLG_MSG_03,
+		ID_CMNDLG_MSG_04,
+
+		//-----------------------モード選択-----------------//
+		ID_MODESELECT_TRAINING_1,
+		ID_MODESELECT_TRAINING_2,
+		ID_MODESELECT_TRAINING_3,
+		ID_MODESELECT_TRAINING_4,
+		ID_MODESELECT_TRAINING_5,
+		ID_MODESELECT_TRAINING_6,
+		ID_MODESELECT_NORMAL,
+		ID_MODESELECT_BOSS,
+		ID_MODESELECT_TRAINING,
+		ID_MODESELECT_EXTRA,
+		ID_MODESELECT_BACK,
+		ID_MODESELECT_CONFIG,
+		ID_MODESELECT_CONFIG_1,
+		ID_MODESELECT_CONFIG_2,
+		ID_MODESELECT_CONFIG_3,
+		ID_MODESELECT_CONFIG_4,
+		ID_MODESELECT_CONFIG_5,
+		ID_MODESELECT_CONFIG_6,
+
+		//-----------------------ゲームスタート-----------------//
+		ID_GAMESTART_NORMAL,
+		ID_GAMESTART_BOSS,
+
+		//-----------------------ポーズ-----------------//
+		ID_PAUSE_BUTTON1,
+		ID_PAUSE_BUTTON2,
+
+		//-----------------------デモ-----------------//
+		ID_DEMO_OTHER,
+
+		//-----------------------パズル-----------------//
+		ID_PUZZLE_HERO_ATTACK,
+		ID_PUZZLE_HERO_DIG,
+
+		/// <summary>
+		/// Count of IDs, not a string; useful for sizing the table.
+		/// </summary>
+		ID_MAX,
+	};
+}
