@@ -14,8 +14,8 @@ namespace Mellavia
 
         private Sprite2D sprite;
 
-        private Animation moveAnimX = new Animation(2);
-        private Animation moveAnimY = new Animation(2);
+        private Animation moveAnimX = new Animation(2, true);
+        private Animation moveAnimY = new Animation(2, true);
 		private IntAnimation alphaAnim = new IntAnimation(2);
         private Animation scaleAnimX = new Animation(2, true, true);
         private Animation scaleAnimY = new Animation(2, true, true);

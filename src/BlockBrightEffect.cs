@@ -104,7 +104,7 @@ namespace Mellavia
 			bAnim = new IntAnimation(3);
 			aAnim = new IntAnimation(3);
 
-            rotAnim = new Animation(2);
+            rotAnim = new Animation(2, true);
 
             scaleAnim = new Animation(2, true, true);
         }

@@ -76,13 +76,13 @@ namespace Mellavia
 
             // Three keys: hold, hold again, then fade; the block animations use two keys for a
             // single tween.
-            scaleAnim = new Animation(3);
+            scaleAnim = new Animation(3, true);
             alphaAnim = new IntAnimation(3, false);
 
-            blockScale = new Animation(2);
-            blockMoveX = new Animation(2);
-            blockMoveY = new Animation(2);
-            blockRot = new Animation(2);
+            blockScale = new Animation(2, true);
+            blockMoveX = new Animation(2, true);
+            blockMoveY = new Animation(2, true);
+            blockRot = new Animation(2, true);
         }
 
         public virtual void Dispose()

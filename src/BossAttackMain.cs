@@ -146,7 +146,7 @@ namespace Mellavia
 							}
 						}
 
-						puzzleBase.Enable = ( wnd.stat == PuzzleMessage.MessageStat.Finish
+						puzzleBase.Enable = ( wnd.stat == MessageWindow.State.None
 								&& startEffect.IsEndEffect()
 								&& !bSpecialAttack ? true : false );
 						time += elapsedTime;
@@ -231,9 +231,9 @@ namespace Mellavia
 									{
 										PuzzleMessage.FaceType
 												type = ( PuzzleMessage.FaceType )resultProc.GetRank();
-										// The rank is used as an offset from ID_RESULT_MSG_GOOD.
+										// The rank is used as an offset from ID_MAOU_RESULT_SS.
 										// The string IDs must stay in rank order.
-										wnd.BeginMessage( UIStringTable.Get( UIStringID.ID_RESULT_MSG_GOOD + (int)type ),
+										wnd.BeginMessage( UIStringTable.Get( UIStringID.ID_MAOU_RESULT_SS + (int)type ),
 											PuzzleMessage.FaceType.Maou1, 5 );
 									} );
 							// リザルト終了フェードまでしたら次の処理へ

@@ -109,15 +109,15 @@ namespace Mellavia {
                 });
 
             //アニメーションの初期化
-            delayAnim = new Animation(2);
+            delayAnim = new Animation(2, true);
             // The motion animations are held suspended until Start so that nothing advances before
             // an effect has been set up.
             delayAnim.Suspend();
-            waitAnim = new Animation(2);
+            waitAnim = new Animation(2, true);
             waitAnim.Suspend();
-            scaleAnimX = new Animation(2);
+            scaleAnimX = new Animation(2, true);
             scaleAnimX.Suspend();
-            scaleAnimY = new Animation(2);
+            scaleAnimY = new Animation(2, true);
             scaleAnimY.Suspend();
             alphaAnim = new IntAnimation(2, false);
             rAnim = new IntAnimation(4);

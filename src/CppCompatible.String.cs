@@ -38,6 +38,7 @@ public abstract partial class CPPCompatible : ObjectBase {
 				// current position.
 				return tmp.Substring(0, tmp.IndexOf((char)0));
 			}
+			set { Value = new CString(value).Value; }
 		}
 		
 		public string StringWithIndex

@@ -217,7 +217,7 @@ namespace Mellavia
 			heroLabel.AlignH = TextLabel.TextAlign.Center;
 			heroLabel.ScaleY = heroLabel.ScaleX = 2.0f;
 
-			heroPanel = new Sprite2D(TitleScene.puzzleDataPath+"TextPanel.png", PuzzleMain.asyncLoad);
+			heroPanel = new Sprite2D("/Application/C/puzzleData/TextPanel.png", PuzzleMain.asyncLoad);
 			heroPanel.SetOnLoadDelegate(delegate () {
 				heroPanel.SetDefaultSize();
 			});
@@ -236,7 +236,7 @@ namespace Mellavia
 			// 魔王登場演出
 			maouAnimX = new Animation(2, true);
 			maouAnimY = new Animation(2, true);
-			sumakiAnim = new FrameAnimation(TitleScene.heroDataPath+"maou/01/puz_maou_01_sumaki_u.png", 4, 4, 1, 4, true, false);
+			sumakiAnim = new FrameAnimation("/Application/C/HeroData/maou/01/puz_maou_01_sumaki_u.png", 4, 4, 1, 4, true, false);
 			sumakiAnim.X = MaouX = heroPos.X;
 			// The villain waits below the screen until the win sequence lifts it.
 			sumakiAnim.Y = MaouY = Display.Height2D + 300;
@@ -1173,7 +1173,7 @@ namespace Mellavia
 				if (monsterType == MonsterType.Moss)	bPlaceMoss = true;
 			}
 
-			MonsterSoundEffect.Load(bPlaceMoss ? SoundDef.sSndDef_Monster_A : SoundDef.sSndDef_Monster_B, TitleScene.soundPath+"monster/");
+			MonsterSoundEffect.Load(bPlaceMoss ? SoundDef.sSndDef_Monster_A : SoundDef.sSndDef_Monster_B, "/Application/SoundData/monster/");
 		}
 
 		public void DisposeMonster()

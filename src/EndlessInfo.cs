@@ -7,7 +7,7 @@ namespace Mellavia
     {
       /// <summary>
       /// The values are CSV column indexes. Column 1 is never read. Entries from attack onward
-      /// count up from turn, so attack is 10 and msg_maou_dead is 20.
+      /// count up from turn, so attack is 10 and msg_maou_dead is 21: a row has 22 columns.
       /// </summary>
       private enum col
       {

@@ -157,15 +157,15 @@ namespace Mellavia {
 			// ends the cycle. The Game state re-arms these same frames after each cycle.
 			heroWait = new Animation(2, true);
 			heroWait.SetFrame(0, 0, HeroWait);
-			heroWait.SetFrame(1, 1);
+			heroWait.SetFrame(1, 1, 0);
 			clearEffect.IsFadeOut = false;
 			InitZ();
 			bGameOver = false;
-			// Picks one of 12 consecutive opening messages starting at ENDLESS_MSG_0; the tutorial
+			// Picks one of 12 consecutive opening messages starting at ID_MAOU_LOADING_01; the tutorial
 			// always uses the first, so the string table must keep those 12 entries contiguous.
 			int strID = PuzzleBase.sRandom.GetI() % 12;
 			if (IsTutorial) strID = 0;
-			wnd.BeginMessage(UIStringTable.Get((UIStringID)((int)UIStringID.ENDLESS_MSG_0 + strID)), PuzzleMessage.FaceType.Maou1, 5);
+			wnd.BeginMessage(UIStringTable.Get((UIStringID)((int)UIStringID.ID_MAOU_LOADING_01 + strID)), PuzzleMessage.FaceType.Maou1, 5);
 			// Keeps the message window open until all textures are loaded; the Init state releases
 			// it.
 			wnd.Fixed = true;
@@ -333,7 +333,7 @@ namespace Mellavia {
 							dungeon.BeginWait(true);
 							heroWait.Reset();
 							heroWait.SetFrame(0, 0, HeroWait);
-							heroWait.SetFrame(1, 1);
+							heroWait.SetFrame(1, 1, 0);
 						}
 					}
 					BeginPause();
@@ -353,12 +353,12 @@ namespace Mellavia {
 					distMeter.Update(elapsedTime, time);
 					// Input is recomputed every frame and needs the message window closed, the
 					// start effect done and no special attack in progress.
-					puzzleBase.Enable = wnd.stat == PuzzleMessage.Stat.NONE && startEffect.IsEndEffect() && !bSpecialAttack;
+					puzzleBase.Enable = wnd.stat == MessageWindow.State.None && startEffect.IsEndEffect() && !bSpecialAttack;
 					// ゲームオーバー
 					if (bGameOver) {
-						// Uses one final message per stage band: level 0–9 gives FIN0, 10–19 gives
-						// FIN1, and so on.
-						wnd.BeginMessage(UIStringTable.Get((UIStringID)((int)UIStringID.ENDLESS_MSG_FIN0 + GetLevel() / 10)),
+						// Uses one final message per stage band: level 0–9 gives GAMEOVER_01, 10–19
+						// gives GAMEOVER_02, and so on.
+						wnd.BeginMessage(UIStringTable.Get((UIStringID)((int)UIStringID.ID_MAOU_GAMEOVER_01 + GetLevel() / 10)),
 							 PuzzleMessage.FaceType.Maou2, 5);
 						Stat = PuzzleMain.PuzzleStat.GameOver;
 						Result = PuzzleMain.ResultStat.GameOver;
@@ -372,14 +372,14 @@ namespace Mellavia {
 						BeginGameOverLogo(15, () => {
 							return wnd.IsEndMessageWindow();
 						});
-						SoundDef.PlayBGM("/Application/SoundData/bgm/19_GameOver_(091021).mp3", fadein: 0, loop: false);
+						SoundDef.PlayBGM("/Application/SoundData/bgm/19_GameOver_(091021).mp3", fadetime: 0, loop: false);
 					}
 					// もし0になったなら、撃破と見なす
 					else if (dungeon.Value <= 0) {
 						if (!IsBoss()) {
 							// Ordinary kills pick one of 10 consecutive clear messages at random.
 							int strID = PuzzleBase.sRandom.GetI() % 10;
-							wnd.BeginMessage(UIStringTable.Get((UIStringID)((int)UIStringID.ENDLESS_MSG_CLEAR0 + strID)),
+							wnd.BeginMessage(UIStringTable.Get((UIStringID)((int)UIStringID.ID_MAOU_HERO_DEAD_01 + strID)),
 								 PuzzleMessage.FaceType.Maou1, 5);
 						}
 						else {
@@ -443,10 +443,10 @@ namespace Mellavia {
 							clearEffect.IsFadeOut = true;
 							resultProc.FadeIn(() => {
 								// The rank enum value is used as an offset from
-								// ENDLESS_MSG_CLEAR00, so the rank values and the message IDs must
+								// ID_MAOU_RESULT_SS, so the rank values and the message IDs must
 								// stay aligned.
 								int rank = (int)resultProc.GetRank();
-								wnd.BeginMessage(UIStringTable.Get((UIStringID)((int)UIStringID.ENDLESS_MSG_CLEAR00 + rank)),
+								wnd.BeginMessage(UIStringTable.Get((UIStringID)((int)UIStringID.ID_MAOU_RESULT_SS + rank)),
 									PuzzleMessage.FaceType.Maou1, 5);
 							});
 						}
@@ -483,7 +483,7 @@ namespace Mellavia {
 							if (IsBoss()) {
 								cautionMask.Start(210);
 								isCaution = true;
-								SoundDef.PlayBGM("/Application/SoundData/bgm/13_YushaRush_(091021).mp3", fadein: 0);
+								SoundDef.PlayBGM("/Application/SoundData/bgm/13_YushaRush_(091021).mp3", fadetime: 0);
 							}
 							else {
 								dungeon.BeginWalkDown();
@@ -1292,25 +1292,25 @@ namespace Mellavia {
 			switch (GetLevel() / 10) {
 				case 0:
 				case 1:
-					SoundDef.PlayBGM("/Application/SoundData/bgm/04_Area1-1_(091021)_LOOP.mp3", fadein: 0);
+					SoundDef.PlayBGM("/Application/SoundData/bgm/04_Area1-1_(091021)_LOOP.mp3", fadetime: 0);
 					break;
 				case 2:
 				case 3:
-					SoundDef.PlayBGM("/Application/SoundData/bgm/05_Area1-2_(091021)_LOOP.mp3", fadein: 0);
+					SoundDef.PlayBGM("/Application/SoundData/bgm/05_Area1-2_(091021)_LOOP.mp3", fadetime: 0);
 					break;
 				case 4:
 				case 5:
-					SoundDef.PlayBGM("/Application/SoundData/bgm/06_Area2-1_(091021)_LOOP.mp3", fadein: 0);
+					SoundDef.PlayBGM("/Application/SoundData/bgm/06_Area2-1_(091021)_LOOP.mp3", fadetime: 0);
 					break;
 				case 6:
 				case 7:
-					SoundDef.PlayBGM("/Application/SoundData/bgm/07_Area2-2_(091021)_LOOP.mp3", fadein: 0);
+					SoundDef.PlayBGM("/Application/SoundData/bgm/07_Area2-2_(091021)_LOOP.mp3", fadetime: 0);
 					break;
 				case 8:
-					SoundDef.PlayBGM("/Application/SoundData/bgm/08_Area3-1_(091021)_LOOP.mp3", fadein: 0);
+					SoundDef.PlayBGM("/Application/SoundData/bgm/08_Area3-1_(091021)_LOOP.mp3", fadetime: 0);
 					break;
 				default:
-					SoundDef.PlayBGM("/Application/SoundData/bgm/09_Area3-2_(091021)_LOOP.mp3", fadein: 0);
+					SoundDef.PlayBGM("/Application/SoundData/bgm/09_Area3-2_(091021)_LOOP.mp3", fadetime: 0);
 					break;
 			}
 		}
@@ -1321,17 +1321,17 @@ namespace Mellavia {
 		protected void PlayBossBGM() {
 			switch (GetLevel() / 10) {
 				case 9:
-					SoundDef.PlayBGM("/Application/SoundData/bgm/16_BossInvade_(091021)_LOOP.mp3", fadein: 0);
+					SoundDef.PlayBGM("/Application/SoundData/bgm/16_BossInvade_(091021)_LOOP.mp3", fadetime: 0);
 					break;
 				case 4:
 				case 5:
 				case 6:
 				case 7:
 				case 8:
-					SoundDef.PlayBGM("/Application/SoundData/bgm/15_YushaRushInvade_(091021)_LOOP.mp3", fadein: 0);
+					SoundDef.PlayBGM("/Application/SoundData/bgm/15_YushaRushInvade_(091021)_LOOP.mp3", fadetime: 0);
 					break;
 				default:
-					SoundDef.PlayBGM("/Application/SoundData/bgm/14_YushaInvade_(091021)_LOOP.mp3", fadein: 0);
+					SoundDef.PlayBGM("/Application/SoundData/bgm/14_YushaInvade_(091021)_LOOP.mp3", fadetime: 0);
 					break;
 			}
 		}
@@ -1341,10 +1341,10 @@ namespace Mellavia {
 		/// </summary>
 		protected void PlayClearBGM() {
 			if (GetLevel() / 10 == 9) {
-				SoundDef.PlayBGM("/Application/SoundData/bgm/18_AreaClear_(091021).mp3", fadein: 0, loop: false);
+				SoundDef.PlayBGM("/Application/SoundData/bgm/18_AreaClear_(091021).mp3", fadetime: 0, loop: false);
 			}
 			else {
-				SoundDef.PlayBGM("/Application/SoundData/bgm/23_StageClear_(091021).mp3", fadein: 0, loop: false);
+				SoundDef.PlayBGM("/Application/SoundData/bgm/23_StageClear_(091021).mp3", fadetime: 0, loop: false);
 			}
 		}
 

@@ -1,8 +1,3 @@
-using libdef;
-using libScene;
-using libGL;
-using libSound;
-using libPlatform;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Imaging;
 

@@ -1,7 +1,6 @@
 using System;
 using Sce.PlayStation.HighLevel.UI;
 using Mellavia;
-using libGL;
 
 namespace Mellavia
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Graphics;
-using Display;
+using static Mellavia.Display;
 
 namespace Mellavia
 {

@@ -4,7 +4,7 @@ using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.Core.Imaging;
 using Sce.PlayStation.HighLevel.UI;
-using Display;
+using static Mellavia.Display;
 
 namespace Mellavia
 {

@@ -40,10 +40,10 @@ namespace Mellavia
 			// ポーズ中でないなら
 			if ( !IsPause )
 			{
-				Task.g_Task.TaskProcess( Task.TASK_PROC.Update );
+				Task.g_Task.TaskProcess( Task.TASK_PROC.TASK_PROC_ACTION );
 			}
 			// 常時呼ばれるものを処理
-			Task.g_Task.TaskProcess( Task.TASK_PROC.Constant );
+			Task.g_Task.TaskProcess( Task.TASK_PROC.TASK_PROC_ACTION2 );
 
 			g_MainLoopCount++;
 		}
@@ -56,7 +56,7 @@ namespace Mellavia
 				BeginDraw();
 			}
 
-			Task.g_Task.TaskProcess( Task.TASK_PROC.Draw );
+			Task.g_Task.TaskProcess( Task.TASK_PROC.TASK_PROC_DRAW );
 
 			if ( EndDraw != null )
 			{

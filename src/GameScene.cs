@@ -3,7 +3,7 @@ using Sce.PlayStation.Core;
 using Sce.PlayStation.HighLevel.UI;
 
 namespace Mellavia {
-  public class GameScene : Scene , IMenuScene , IDisposable {
+  public class GameScene : Sce.PlayStation.HighLevel.UI.Scene , IMenuScene , IDisposable {
     public static GameScene s_GameScene = null;
     public static FontSprite mellaviaFont = null;
 

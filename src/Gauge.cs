@@ -1,6 +1,5 @@
 using System;
 using Sce.PlayStation.Core;
-using UI;
 
 namespace Mellavia
 {

@@ -8,6 +8,8 @@ namespace Mellavia
 	/// </summary>
 	public class MeasureTask : Task
 	{
+		public enum MellaviaPhase { Start, FadeIn, Proc, FadeOut, Finish }
+
 		protected Stopwatch stopwatch;
 		protected float		elapsedTime;
 		protected TimeSpan	currentTime;

@@ -4,13 +4,7 @@ using Sce.PlayStation.Core.Environment;
 using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.Core.Imaging;
 using Sce.PlayStation.Core.Input;
-using Sce.PlayStation.Core.Timers;
 using Sce.PlayStation.HighLevel.UI;
-using puzCommon;
-using libSave;
-using libdef;
-using libGraphics;
-using libSound;
 
 namespace Mellavia
 {

@@ -365,6 +365,7 @@ namespace Mellavia
 
 		// Variables
 		public Vector4[] 	vertex = new Vector4[3];
+		public struct INFO {}
 		public INFO[]        info  = new INFO[3];
 		public char wrapS = (char)0;
 		public char wrapT = (char)0;

@@ -98,7 +98,7 @@ namespace Mellavia
         /// <summary>
         /// Overridden per menu to build the scene for CurrentMenu; the base returns null.
         /// </summary>
-        public virtual Scene GetNextScene()
+        public virtual Sce.PlayStation.HighLevel.UI.Scene GetNextScene()
         {
             return null;
         }

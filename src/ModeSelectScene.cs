@@ -1,19 +1,9 @@
 using System;
 using Sce.PlayStation.HighLevel.UI;
 using Mellavia;
-using libGL;
 
 namespace Mellavia
 {
-	/// <summary>
-	/// Scenes whose progress is driven through the Init counter.
-	/// </summary>
-	public interface IMenuScene
-	{
-		int Init {get; set;}
-	}
-
-
 	// Class representing the "ModeSelect" scene.
 	public class ModeSelectScene : Sce.PlayStation.HighLevel.UI.Scene, IMenuScene, IDisposable
 	{
@@ -180,25 +170,25 @@ namespace Mellavia
 				fader.FadeOut(1000.0f/3);
 				
 				
-					// Mode ranges pick the play type: below BOSS0_NORMAL is normal play; below
-					// TUNTORIAL0 is boss play, with bossIndex counted from BOSS0_NORMAL; up to
-					// TUNTORIAL5 is a tutorial, with TutorialIdx counted from TUNTORIAL0; anything
+					// Mode ranges pick the play type: below Boss1 is normal play; below
+					// Training1 is boss play, with bossIndex counted from Boss1; up to
+					// Training6 is a tutorial, with TutorialIdx counted from Training1; anything
 					// higher goes to the test menu.
-					if(ModeSelectMenu.Mode < ModeSelectMenu.GameMode.BOSS0_NORMAL)
+					if(ModeSelectMenu.Mode < ModeSelectMenu.SelectMode.Boss1)
 					{
 							PuzzleMain.IsTutorial = false;
 							TestScene.DefaultValue();
 					}
-					else if(ModeSelectMenu.Mode < ModeSelectMenu.GameMode.TUNTORIAL0)
+					else if(ModeSelectMenu.Mode < ModeSelectMenu.SelectMode.Training1)
 					{
 							PuzzleMain.IsTutorial = false;
-						BossAttackMain.bossIndex = ModeSelectMenu.Mode-ModeSelectMenu.GameMode.BOSS0_NORMAL;
+						BossAttackMain.bossIndex = ModeSelectMenu.Mode-ModeSelectMenu.SelectMode.Boss1;
 							TestScene.DefaultValue();
 					}
-					else if(ModeSelectMenu.Mode <= ModeSelectMenu.GameMode.TUNTORIAL5)
+					else if(ModeSelectMenu.Mode <= ModeSelectMenu.SelectMode.Training6)
 					{
 							PuzzleMain.IsTutorial = true;
-							PuzzleMain.TutorialIdx = ModeSelectMenu.Mode-ModeSelectMenu.GameMode.TUNTORIAL0;
+							PuzzleMain.TutorialIdx = ModeSelectMenu.Mode-ModeSelectMenu.SelectMode.Training1;
 							TestScene.DefaultValue();
 					}
 					else

@@ -19,6 +19,8 @@ namespace Mellavia
             Opaque = (1 << 0),
             Transparent = (1 << 1),
         };
+        public const int BASS_OPAQUE = 0;   // bit index of PassType.Opaque
+        public const int BASS_TRANS = 1;    // bit index of PassType.Transparent
 
         /// <summary>
         /// Bitmask of PassType values; all bits are set until PostInit works it out from the

@@ -1,5 +1,3 @@
-using Sound;
-
 namespace Mellavia {
   public static class MonsterSoundEffect {
     /// <summary>

@@ -1,7 +1,7 @@
 namespace Mellavia
 {
     using System;
-    using CPPCompatibleWithSTL;
+    using static CPPCompatibleWithSTL;
     using Sce.PlayStation.Core;
     using Sce.PlayStation.Core.Graphics;
     using Sce.PlayStation.HighLevel.Model;

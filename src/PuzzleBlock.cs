@@ -372,7 +372,7 @@ namespace Mellavia
 			for(int i = 0; i < count; i++)
 			{
 				MonsterType preyonMonster = (MonsterType)preyOnArray[i];
-				if(preyonMonster == MonsterType.None)
+				if((int)preyonMonster == -1)
 				{
 					continue;
 				}
@@ -1032,7 +1032,7 @@ namespace Mellavia
 			// A block becomes the monster that preys on it unless that monster is a touch type;
 			// Clay becomes the weakest block on the board and Ojama becomes Clay. Any other type
 			// stays and returns false.
-			if(higherType != MonsterType.None && !PuzzleBase.touchBlockList.Contains(MonsterDef.MonsterTypeToBlockType(higherType)))
+			if((int)higherType != -1 && !PuzzleBase.touchBlockList.Contains(MonsterDef.MonsterTypeToBlockType(higherType)))
 			{
 				ChangeType(MonsterDef.MonsterTypeToBlockType(higherType), wait);
 				return true;

@@ -3,7 +3,7 @@ namespace Mellavia
     using Sce.PlayStation.Core;
     using Sce.PlayStation.Core.Graphics;
     using Sce.PlayStation.HighLevel.Model;
-    using CPPCompatibleWithSTL;
+    using static CPPCompatibleWithSTL;
 
     /// <summary>
     /// ModelObject that can swap model textures by time, keeping the original textures so they can

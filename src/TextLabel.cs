@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Specialized;
-using Display;
 using Sce.PlayStation.Core;
 
 namespace Mellavia

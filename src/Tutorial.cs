@@ -279,13 +279,13 @@ namespace Mellavia
 				case 1:
 					this.wnd.BeginMessage(
 						UIStringTable.Get(UIStringID.ID_MAOU_TUTORIAL_1a),
-						PuzzleMessage.FaceType.Maou1);
+						PuzzleMessage.FaceType.Maou1, 5f);
 
 					break;
 				case 3:
 					this.wnd.BeginMessage(
 						UIStringTable.Get(UIStringID.ID_MAOU_TUTORIAL_1b),
-						PuzzleMessage.FaceType.Maou1);
+						PuzzleMessage.FaceType.Maou1, 5f);
 
 					this.wnd.SetFinishMessageDelegate(
 						() =>
@@ -311,7 +311,7 @@ namespace Mellavia
 				case 4:
 					this.wnd.BeginMessage(
 						UIStringTable.Get(UIStringID.ID_MAOU_TUTORIAL_1c),
-						PuzzleMessage.FaceType.Maou1);
+						PuzzleMessage.FaceType.Maou1, 5f);
 
 					this.wnd.SetFinishMessageDelegate(
 						() =>
@@ -345,7 +345,7 @@ namespace Mellavia
 				case 5:
 					this.wnd.BeginMessage(
 						UIStringTable.Get(UIStringID.ID_MAOU_TUTORIAL_1d),
-						PuzzleMessage.FaceType.Maou1);
+						PuzzleMessage.FaceType.Maou1, 5f);
 
 					this.wnd.SetFinishFadeOutDelegate(
 						() =>

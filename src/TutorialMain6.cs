@@ -207,7 +207,7 @@ namespace Mellavia
 
 					startLogo.Update(elapsedTime);
 
-					puzzleBase.Enable = ( wnd.stat == PuzzleMessage.Stat.Hide && startLogo.IsEndEffect() );
+					puzzleBase.Enable = ( wnd.stat == MessageWindow.State.None && startLogo.IsEndEffect() );
 
 
 					// The clock holds at step 17 while the start message shows and begins only at

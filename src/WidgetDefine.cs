@@ -30,8 +30,8 @@ namespace Mellavia
     /// Both reset helpers always clear the same physical button regardless of the enter convention,
     /// unlike the two checks above.
     /// </summary>
-    public static void PadDecideReset() { g_Pad.InvalidBtn( Pad.PAD_BTN.RD ); g_Pad.ResetBtn( Pad.PAD_BTN.RD ); }
-    public static void PadCancelReset() { g_Pad.InvalidBtn( Pad.PAD_BTN.RR ); g_Pad.ResetBtn( Pad.PAD_BTN.RR ); }
+    public static void PadDecideReset() { g_Pad.InvalidBtn( Pad.PAD_BTN.PAD_BTN_RD ); g_Pad.ResetBtn( Pad.PAD_BTN.PAD_BTN_RD ); }
+    public static void PadCancelReset() { g_Pad.InvalidBtn( Pad.PAD_BTN.PAD_BTN_RR ); g_Pad.ResetBtn( Pad.PAD_BTN.PAD_BTN_RR ); }
 
     // 徐々にscaleを上げる
     public static float ScaleAnime(float scale, float target = 1.0f, float rate = 0.75f)

@@ -294,7 +294,7 @@ namespace Mellavia
 		public static void RotMatrix(out Matrix4 dm, Matrix4 sm, Vector4 sv)
 		{
 			// Logs both inputs at debug level on every call.
-			Log(Mellavia.LOG.DEBUG, "geometry.RotMatrix", new object[] { sm, sv});
+			Log(LOGLEVEL_VERY_FREQUENT, "geometry.RotMatrix", new object[] { sm, sv});
 			// Each step puts its rotation on the left of the last result, giving RX * RY * RZ *
 			// sm. Keep this order, because swapping steps changes the pose.
 			RotMatrixZ(out dm, sv.Z, sm);

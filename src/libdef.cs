@@ -100,7 +100,7 @@ namespace Mellavia
 
                 bool exist = true;
                 try {
-                    string the_class = CPPCompatible.GetClassNameFromCallstack(2);
+                    string the_class = new StackFrame(1).GetMethod().DeclaringType.Name;
                     printf("%s", the_class);
                 } catch (Exception) {
                     exist = false;

@@ -598,7 +598,7 @@ namespace Mellavia
 		// t＝時刻、elmnum＝要素数（例：位置ベクトルならば３）、pkeydata＝elmnum×４次元配列
 		public static void GetBezeirData(float[] poutbuf, float t, int elmnum, float[] pkeydata)
 		{
-			Log(Mellavia.LOG.DEBUG, "mathmisc.GetBezeirData", new object[] { poutbuf, t, elmnum, pkeydata});
+			Log(LOGLEVEL_VERY_FREQUENT, "mathmisc.GetBezeirData", new object[] { poutbuf, t, elmnum, pkeydata});
 			float it;
 			float brns0;
 			float brns1;

@@ -1,5 +1,4 @@
 using System;
-using CPPCompatible;
 
 /*
 	csvの解析に使用するクラス

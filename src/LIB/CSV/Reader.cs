@@ -1,6 +1,4 @@
 using System;
-using CPPCompatible;
-using CPPCompatibleWithSTL;
 
 namespace Mellavia.LIB.CSV
 {

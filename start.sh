@@ -1,0 +1,10 @@
+#!/usr/bin/env bash
+# Starts the game as the device does: the runtime hands it /Application (its data) and /Documents (its saves).
+# Usage: ./start.sh [touch-script]
+set -e
+root=$(cd "$(dirname "$0")" && pwd)
+mkdir -p "$root/Documents"
+ln -sfn "$root/Application" /Application
+ln -sfn "$root/Documents" /Documents
+dotnet build "$root/src/Mellavia.csproj" -c Release -nologo -v q -clp:ErrorsOnly >&2
+exec dotnet "$root/src/bin/Release/net10.0/Mellavia.dll" "$@"

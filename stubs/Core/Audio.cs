@@ -1,0 +1,49 @@
+// Stand-in for Sce.PlayStation.Core.Audio: sounds and BGM load nothing and play silently; a missing file is no error.
+// Each BGM started writes the trace line "bgm <path>".
+using System;
+
+namespace Sce.PlayStation.Core.Audio
+{
+	public enum SoundStatus { Stopped, Playing }
+	public enum BgmStatus { Stopped, Playing }
+
+	public class Sound : IDisposable
+	{
+		public Sound(string path) { }
+		public SoundPlayer CreatePlayer() { return new SoundPlayer(); }
+		public void Dispose() { }
+	}
+
+	public class SoundPlayer : IDisposable
+	{
+		bool playing;
+		public float Volume = 1, Pan, PlaybackRate = 1;
+		public bool Loop;
+		// A sound has no length here, so a non-looping one is over as soon as it starts.
+		public SoundStatus Status { get { return playing && Loop ? SoundStatus.Playing : SoundStatus.Stopped; } }
+		public void Play() { playing = true; }
+		public void Stop() { playing = false; }
+		public void Dispose() { }
+	}
+
+	public class Bgm : IDisposable
+	{
+		internal string path;
+		public Bgm(string path) { this.path = path; }
+		public BgmPlayer CreatePlayer() { return new BgmPlayer(path); }
+		public void Dispose() { }
+	}
+
+	public class BgmPlayer : IDisposable
+	{
+		string path;
+		internal BgmPlayer(string path) { this.path = path; }
+		public float Volume = 1;
+		public bool Loop;
+		public double LoopStart, LoopEnd;
+		public BgmStatus Status { get; private set; }
+		public void Play() { Status = BgmStatus.Playing; StubTrace.Write("bgm " + path); }
+		public void Stop() { Status = BgmStatus.Stopped; }
+		public void Dispose() { }
+	}
+}

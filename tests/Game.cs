@@ -1,0 +1,73 @@
+using System.Diagnostics;
+using Mellavia;
+using Xunit;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Mellavia.Tests
+{
+	/// <summary>Runs the game as start.sh does: /Application and /Documents linked, a touch script in.</summary>
+	public sealed class Game
+	{
+		public static readonly string Root = FindRoot();
+		public readonly string Documents = Directory.CreateTempSubdirectory("mellavia-docs").FullName;
+		public string Output = "";
+
+		static string FindRoot()
+		{
+			var dir = new DirectoryInfo(AppContext.BaseDirectory);
+			while (!File.Exists(Path.Combine(dir.FullName, "Mellavia.slnx"))) dir = dir.Parent;
+			return dir.FullName;
+		}
+
+		void Link()
+		{
+			Process.Start("ln", new[] { "-sfn", Path.Combine(Root, "Application"), "/Application" }).WaitForExit();
+			Process.Start("ln", new[] { "-sfn", Documents, "/Documents" }).WaitForExit();
+		}
+
+		/// <summary>Writes a save with the game's own SaveData before the run.</summary>
+		public Game WithSave(Action<SaveSysData> edit)
+		{
+			Link();
+			var data = new SaveData();
+			edit(data.save_sys_data);
+			SaveData.SaveToBinaryFile(data, Path.Combine(Documents, "savedata.dat"));
+			return this;
+		}
+
+		/// <summary>The save the game left, read with the game's own loader.</summary>
+		public SaveSysData Save
+		{
+			get { Link(); return ((SaveData)SaveData.LoadFromBinaryFile("/Documents/savedata.dat"))?.save_sys_data; }
+		}
+
+		/// <summary>Plays a touch script ("FRAME down|move|up X Y", "FRAME exit") and returns what the program printed.</summary>
+		public string Run(string script, string lang = "en_US.UTF-8", int seconds = 240)
+		{
+			Link();
+			string file = Path.Combine(Documents, "..", Path.GetFileName(Documents) + ".touch");
+			File.WriteAllText(file, script);
+			var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
+			info.ArgumentList.Add(typeof(AppMain).Assembly.Location);
+			info.ArgumentList.Add(file);
+			info.Environment["LANG"] = lang;
+			using var p = Process.Start(info);
+			var output = p.StandardOutput.ReadToEndAsync();
+			var err = p.StandardError.ReadToEndAsync();
+			if (!p.WaitForExit(seconds * 1000)) p.Kill(true);
+			p.WaitForExit();
+			Output = output.Result + err.Result;
+			Assert.True(p.HasExited && p.ExitCode == 0, "exit " + (p.HasExited ? p.ExitCode : -1) + "\n" + Output);
+			return Output;
+		}
+
+		/// <summary>The frame of the first trace line that holds what, or -1.</summary>
+		public int FrameOf(string what)
+		{
+			foreach (var line in Output.Split('\n'))
+				if (line.StartsWith("[frame ") && line.Contains(what)) return int.Parse(line[7..line.IndexOf(']')]);
+			return -1;
+		}
+	}
+}
