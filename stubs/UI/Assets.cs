@@ -20,8 +20,6 @@ namespace Sce.PlayStation.HighLevel.UI
 		Texture2D texture;
 
 		public ImageAsset(string filename) { texture = new Texture2D(filename, false); }
-		public int Width { get { return texture.Width; } }
-		public int Height { get { return texture.Height; } }
 		public bool Ready { get { return true; } }
 		public void UnloadFromCache() { }
 		public void Dispose() { texture.Dispose(); }
