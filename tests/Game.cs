@@ -6,7 +6,10 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Runs the game as start.sh does: /Application and /Documents linked, a touch script in.</summary>
+	/// <summary>
+	/// Runs the game as start.sh does: /Application and /Documents linked, a touch script in. Each game has its own
+	/// save folder, mounted over Documents/ for its runs alone.
+	/// </summary>
 	public sealed class Game
 	{
 		public static readonly string Root = FindRoot();
@@ -23,7 +26,8 @@ namespace Mellavia.Tests
 		void Link()
 		{
 			Process.Start("ln", new[] { "-sfn", Path.Combine(Root, "Application"), "/Application" }).WaitForExit();
-			Process.Start("ln", new[] { "-sfn", Documents, "/Documents" }).WaitForExit();
+			Directory.CreateDirectory(Path.Combine(Root, "Documents"));
+			Process.Start("ln", new[] { "-sfn", Path.Combine(Root, "Documents"), "/Documents" }).WaitForExit();
 		}
 
 		/// <summary>Writes a save with the game's own SaveData before the run.</summary>
@@ -39,7 +43,7 @@ namespace Mellavia.Tests
 		/// <summary>The save the game left, read with the game's own loader.</summary>
 		public SaveSysData Save
 		{
-			get { Link(); return ((SaveData)SaveData.LoadFromBinaryFile("/Documents/savedata.dat"))?.save_sys_data; }
+			get { return ((SaveData)SaveData.LoadFromBinaryFile(Path.Combine(Documents, "savedata.dat")))?.save_sys_data; }
 		}
 
 		/// <summary>Plays a touch script ("FRAME down|move|up X Y", "FRAME exit") and returns what the program printed.</summary>
@@ -48,9 +52,10 @@ namespace Mellavia.Tests
 			Link();
 			string file = Path.Combine(Documents, "..", Path.GetFileName(Documents) + ".touch");
 			File.WriteAllText(file, script);
-			var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
-			info.ArgumentList.Add(typeof(AppMain).Assembly.Location);
-			info.ArgumentList.Add(file);
+			var info = new ProcessStartInfo("unshare") { RedirectStandardOutput = true, RedirectStandardError = true };
+			foreach (var arg in new[] { "-m", "sh", "-c", "mount --bind \"$1\" \"$2\" && exec dotnet \"$3\" \"$4\"", "sh",
+				Documents, Path.Combine(Root, "Documents"), typeof(AppMain).Assembly.Location, file })
+				info.ArgumentList.Add(arg);
 			info.Environment["LANG"] = lang;
 			using var p = Process.Start(info);
 			var output = p.StandardOutput.ReadToEndAsync();
