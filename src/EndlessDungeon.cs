@@ -50,6 +50,7 @@ namespace Mellavia
         protected DungeonScroll dungeonSp;
         protected DungeonHero hero;
         private int hitPoint = 0;
+        private OnFinishDeadDelegate deadProc;
         private FrameAnimation sumakiAnim;
 		private Animation maouAnimX;
 		private Animation maouAnimY;
@@ -489,8 +490,9 @@ namespace Mellavia
         /// </summary>
 		private void BeginHeroAttack(OnFinishDeadDelegate proc = null)
 		{
+			if (proc != null) deadProc = proc;
 			if (hitPoint <= 0) {
-				if (hero.BeginDead(proc)) {
+				if (hero.BeginDead(deadProc)) {
 					HeroSoundEffect.Play(parent.GetHeroSoundType(), HeroSoundEffect.SE.Dead);
 				}
 				return;
@@ -556,7 +558,7 @@ namespace Mellavia
         /// <summary>
         /// モンスターの攻撃を受ける
         /// </summary>
-		public void DamageHero(int damage, bool bDead=true)
+		public void DamageHero(int damage, bool bDead=false)
 		{
 			int beginDamage = damage;
 			if (!bDead && (hitPoint-damage)<=0) {

@@ -424,10 +424,10 @@ namespace Mellavia
 				if (Stat == MenuStat.Config) configItem[i].FadeIn();
 				
 				int LabelOfs = 100;
-				// Config strings come in pairs starting at 145 (145/146, 147/148, 149/150). The
+				// Config strings come in pairs starting at 151 (151/152, 153/154, 155/156). The
 				// second string of each pair is used when bgm or se is off, or when mirror is on.
 				// TaskAction repeats the same rule when toggling.
-				int id = 145 + i*2;
+				int id = 151 + i*2;
 				switch (i) {
 				case 0:
 					if (!libdef.g_pSaveData.save_sys_data.bgm) id += 1;
@@ -484,7 +484,7 @@ namespace Mellavia
 				// open but not yet marked done.
 				trainingItem[i].Enable = (i <= libdef.g_pSaveData.save_sys_data.training) ? true : false;
 				int LabelOfs = 100;
-				trainingItem[i].SetTextLabel(UIStringTable.Get((UIStringID)(133 + i)), TextLabel.TextAlign.Center);
+				trainingItem[i].SetTextLabel(UIStringTable.Get((UIStringID)(139 + i)), TextLabel.TextAlign.Center);
 				trainingItem[i].LabelOfsY -= LabelOfs;
 				trainingItem[i].IsIcon = ((i < libdef.g_pSaveData.save_sys_data.training) ? true : false);
 				trainingItem[i].SoundName = "se521_wipe";
@@ -870,7 +870,7 @@ namespace Mellavia
 				if (Phase == MellaviaPhase.Finish) return;
 				for (int i = 0; i < configItem.Length; i++) {
 					if (configItem[i].Process() == ButtonSprite2D.State.OK) {
-						int id = 145+i*2;
+						int id = 151+i*2;
 						switch (i) {
 							case 0:
 								libdef.g_pSaveData.save_sys_data.bgm = !libdef.g_pSaveData.save_sys_data.bgm;

@@ -55,6 +55,8 @@ namespace Mellavia
 				}
 				parentBase.AddDeleteCount( block, num );
 				parentBase.AddComboCount( 1 );
+				// 止まったブロックは次のタイプへ進化して残る
+				parentBase.Parent.HandleChangeBlock( new List<PuzzleBlock>{ block } );
 				bDelete = true;
 			}
 			return bDelete;

@@ -16,11 +16,9 @@ namespace Mellavia.Tests
 		public readonly string Documents = Directory.CreateTempSubdirectory("mellavia-docs").FullName;
 		public string Output = "";
 
-		static string FindRoot()
+		static string FindRoot([System.Runtime.CompilerServices.CallerFilePath] string source = "")
 		{
-			var dir = new DirectoryInfo(AppContext.BaseDirectory);
-			while (!File.Exists(Path.Combine(dir.FullName, "Mellavia.slnx"))) dir = dir.Parent;
-			return dir.FullName;
+			return Path.GetDirectoryName(Path.GetDirectoryName(source));
 		}
 
 		void Link()

@@ -1,5 +1,5 @@
 // Stand-in for Sce.PlayStation.Core.Audio: sounds and BGM load nothing and play silently; a missing file is no error.
-// Each BGM started writes the trace line "bgm <path>".
+// Each BGM started writes the trace line "bgm <path>", each sound played "se <path>".
 using System;
 
 namespace Sce.PlayStation.Core.Audio
@@ -9,19 +9,22 @@ namespace Sce.PlayStation.Core.Audio
 
 	public class Sound : IDisposable
 	{
-		public Sound(string path) { }
-		public SoundPlayer CreatePlayer() { return new SoundPlayer(); }
+		string path;
+		public Sound(string path) { this.path = path; }
+		public SoundPlayer CreatePlayer() { return new SoundPlayer(path); }
 		public void Dispose() { }
 	}
 
 	public class SoundPlayer : IDisposable
 	{
 		bool playing;
+		string path;
+		internal SoundPlayer(string path) { this.path = path; }
 		public float Volume = 1, Pan, PlaybackRate = 1;
 		public bool Loop;
 		// A sound has no length here, so a non-looping one is over as soon as it starts.
 		public SoundStatus Status { get { return playing && Loop ? SoundStatus.Playing : SoundStatus.Stopped; } }
-		public void Play() { playing = true; }
+		public void Play() { playing = true; StubTrace.Write("se " + path); }
 		public void Stop() { playing = false; }
 		public void Dispose() { }
 	}

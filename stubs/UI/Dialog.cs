@@ -1,7 +1,9 @@
 // Stand-in for Sce.PlayStation.HighLevel.UI.Dialog: Show raises Showing, then Shown once the show effect
 // has run; Hide raises Hiding, then Hidden once the hide effect has run. While shown it takes the touches.
-// A dialog left at (0,0) is centred in the design space when shown.
+// A dialog left at (0,0) is centred in the design space when shown. Show writes the trace line
+// "dialog <its shown labels' text>".
 using System;
+using Sce.PlayStation.Core;
 
 namespace Sce.PlayStation.HighLevel.UI
 {
@@ -33,6 +35,10 @@ namespace Sce.PlayStation.HighLevel.UI
 				SetPosition((UISystem.Width - Width) / 2, (UISystem.Height - Height) / 2);
 			UISystem.Dialogs.Remove(this);
 			UISystem.Dialogs.Add(this);
+			string text = "dialog";
+			foreach (Widget child in children)
+				if (child.Visible && child is Label) text += " " + ((Label)child).Text;
+			StubTrace.Write(text);
 			if (Showing != null)
 				Showing(this, EventArgs.Empty);
 			Run(effect, () => { if (Shown != null) Shown(this, EventArgs.Empty); });

@@ -8,7 +8,7 @@ namespace Sce.PlayStation.HighLevel.UI
 {
 	public class Widget : IDisposable
 	{
-		List<Widget> children = new List<Widget>();
+		internal List<Widget> children = new List<Widget>();
 		int pressed = -1;
 
 		public string Name { get; set; }
