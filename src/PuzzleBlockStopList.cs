@@ -53,6 +53,23 @@ namespace Mellavia
 					b.Stat = BlockStat.Delete;
 					num++;
 				}
+				// 消えた列に隣接するおじゃまブロックも消す
+				if( PuzzleBase.ojamaDelete )
+				{
+					foreach( PuzzleBlock b in unionList )
+					{
+						Int32 i = columnList.IndexOf( b.Parent ), j = b.Parent.IndexOf( b );
+						// 上は次のブロック（一番上）を除く
+						foreach( PuzzleBlock o in new PuzzleBlock[]{ i > 0 ? columnList[i - 1][j] : null,
+							i + 1 < columnList.Count ? columnList[i + 1][j] : null,
+							j > 0 ? b.Parent[j - 1] : null, j + 2 < b.Parent.Count ? b.Parent[j + 1] : null } )
+						{
+							if( o == null || o.Type != BlockType.Ojama || o.bSearch ) continue;
+							o.bSearch = true;
+							o.Stat = BlockStat.Delete;
+						}
+					}
+				}
 				parentBase.AddDeleteCount( block, num );
 				parentBase.AddComboCount( 1 );
 				// 止まったブロックは次のタイプへ進化して残る

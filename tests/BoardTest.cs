@@ -50,7 +50,7 @@ namespace Mellavia.Tests
 		}
 
 		[Fact]
-		public void ADigDropsTheColumn_ALineOfThreeGoesAndIsCounted_ALineOfTwoStays_ASlideMovesABlockOver()
+		public void ADigDropsTheColumn_ALineOfThreeGoesAndIsCounted_ALineOfTwoStays_ALineTakesObstructiveBlocks_ASlideMovesABlockOver()
 		{
 			AppMain.Initialize();			// the game's own start, the SDK stand-in under it
 			TestScene.DefaultValue();		// the rules a dungeon is played with (the mode select sets them)
@@ -89,6 +89,12 @@ namespace Mellavia.Tests
 			Assert.Equal(1u, main.GetMonsterNum());
 			Assert.Equal(BlockType.Insect, board.GetBlock(2, 0).Type);
 			Assert.Single(board.GetBlockColumnList().SelectMany(column => column), b => b.Type != BlockType.Clay);
+
+			// a line takes the obstructive blocks beside it along
+			Lay((0, 0, BlockType.Moss), (1, 0, BlockType.Moss), (2, 1, BlockType.Moss), (1, 1, BlockType.Ojama), (3, 0, BlockType.Ojama));
+			Tap(2, 0);
+			Settle();
+			Assert.DoesNotContain(board.GetBlockColumnList().SelectMany(column => column), b => b.Type == BlockType.Ojama);
 
 			// a slide: while column 3 waits to drop into its hole, the moss beside the hole is dragged into it
 			Lay((2, 1, BlockType.Moss));
