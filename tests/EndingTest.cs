@@ -30,6 +30,7 @@ namespace Mellavia.Tests
 			int clear = game.FrameOf("bgm /Application/SoundData/bgm/18_AreaClear");
 			Assert.True(clear > boss, game.Output);
 			Assert.Contains("Clear!", game.Output);
+			Assert.DoesNotContain("GameOver!", game.Output);
 			// the ending's music, then back to mode select; no other game was started
 			int ending = game.FrameOf("bgm /Application/SoundData/bgm/23_StageClear");
 			Assert.True(ending > clear);

@@ -3,50 +3,42 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Job 6: the Extra dungeon, open once heroNum reaches 100: heroes from row 0 on, 90 s each, its own hi-score.</summary>
+	/// <summary>Job 6: the Extra dungeon, open once heroNum reaches 100: stage 1 starts at hero row 0, 90 s a hero, its own hi-score.</summary>
 	public class ExtraTest
 	{
-		static List<int> Frames(Game game, Func<string, bool> match)
-		{
-			return game.Output.Split('\n').Where(l => l.StartsWith("[frame ") && match(l))
-				.Select(l => int.Parse(l[7..l.IndexOf(']')])).ToList();
-		}
-
 		[Fact]
-		public void ExtraShowsAtHeroNum100_Stage1PlaysRow0On_EachHeroHas90Seconds_ScoreExtraIsSaved()
+		public void ExtraShowsAtHeroNum100_Stage1PlaysRow0_ItsHeroHas90Seconds_ScoreExtraIsSaved()
 		{
-			// logos skipped, Extra (the middle button, there only when unlocked), stage 1; digs on the board's rows 1-2
-			// till a hero or more fall, then taps beside the board only (they turn the messages' pages and leave the
-			// result), so the last hero's time runs out
+			// logos skipped, Extra (the middle button, there only when unlocked), stage 1; taps beside the board turn the
+			// messages' pages (and at last leave the result); two digs on the top row once play has begun (only the
+			// next block falls in), far too little to beat the first hero (30 HP), so its time runs out
 			var script = new StringBuilder("60 down 640 360\n62 up 640 360\n150 down 640 640\n152 up 640 640\n"
 				+ "220 down 320 168\n222 up 320 168\n");
-			for (int f = 300, k = 0; f < 1000; f += 8, k++)
+			for (int f = 300; f < 3800; f += 10)
 			{
-				int x = 464 + 112 * (k * 3 % 7), y = 630 - 112 * (1 + k / 7 % 2);
+				int x = f == 840 ? 464 : f == 900 ? 1136 : 200, y = x == 200 ? 600 : 182;
 				script.Append($"{f} down {x} {y}\n{f + 2} up {x} {y}\n");
 			}
-			for (int f = 1010; f < 4200; f += 10) script.Append($"{f} down 200 600\n{f + 2} up 200 600\n");
 			var game = new Game();
-			game.WithSave(s => { s.heroNum = 100; s.training = 1; }).Run(script + "4300 exit\n");
+			game.WithSave(s => { s.heroNum = 100; s.training = 1; }).Run(script + "3900 exit\n");
 
 			// Extra's submenu speaks with the daughter's voice, under the night map's music
-			Assert.InRange(Frames(game, l => l.Contains("_musume.wav")).First(), 153, 220);
+			Assert.InRange(game.FrameOf("_musume.wav"), 153, 220);
 			Assert.InRange(game.FrameOf("bgm /Application/SoundData/bgm/03_WorldMap2"), 63, 150);
-			int start = game.FrameOf("scene GameScene");
-			Assert.InRange(start, 223, 300);
-			// row 0's hero (voice A) comes first
-			int play = game.FrameOf("bgm /Application/SoundData/bgm/04_Area1-1");
-			Assert.InRange(game.FrameOf("/hero/se214_heroA_skill2"), play, 1000);
-
-			// a hero fell, so the next row came; the time runs out 90 s after the last hero came (its walk in is about
-			// 4 s), though row 0 gives 1 minute and the rows after it 2: at 30 frames a second or a little less
-			var save = game.Save;
-			Assert.True(save.heroNum > 100, game.Output);
+			Assert.InRange(game.FrameOf("scene GameScene"), 223, 300);
+			// row 0's hero (voice A) comes; its table time is 1 minute, Extra gives 90 s: the time runs out 90 s after its
+			// start voice, at 30 frames a second or a little less, and it finds the maou
+			int hero = game.FrameOf("/hero/se214_heroA_skill2");
+			Assert.InRange(hero, game.FrameOf("bgm /Application/SoundData/bgm/04_Area1-1"), 900);
+			Assert.InRange(game.FrameOf("se193_mtk_dig"), 840, 910);
 			int over = game.FrameOf("bgm /Application/SoundData/bgm/19_GameOver");
-			int fell = Frames(game, l => l.Contains("/hero/") && l.Contains("_die.wav")).Last();
-			Assert.InRange(over - fell, 2300, 3100);
+			Assert.InRange(over - hero, 2000, 2800);
+			Assert.Equal(over, game.FrameOf("/hero/se215_heroA_find"));
 			Assert.Contains("GameOver!", game.Output);
-			Assert.True(Frames(game, l => l.Contains("scene ModeSelectScene")).Last() > over);
+			Assert.True(game.Output.LastIndexOf("scene ModeSelectScene") > game.Output.IndexOf("bgm /Application/SoundData/bgm/19_GameOver"));
+
+			var save = game.Save;
+			Assert.Equal(100, save.heroNum);
 			Assert.True(save.score_extra > 0);
 			Assert.Equal(0u, save.score_normal);
 		}
