@@ -18,7 +18,9 @@ namespace Mellavia.Tests
 
 		static string FindRoot([System.Runtime.CompilerServices.CallerFilePath] string source = "")
 		{
-			return Path.GetDirectoryName(Path.GetDirectoryName(source));
+			var dir = new DirectoryInfo(File.Exists(source) ? source : AppContext.BaseDirectory);
+			while (!File.Exists(Path.Combine(dir.FullName, "Mellavia.slnx"))) dir = dir.Parent;
+			return dir.FullName;
 		}
 
 		void Link()
