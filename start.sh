@@ -6,5 +6,5 @@ root=$(cd "$(dirname "$0")" && pwd)
 mkdir -p "$root/Documents"
 ln -sfn "$root/Application" /Application
 ln -sfn "$root/Documents" /Documents
-dotnet build "$root/src/Mellavia.csproj" -c Release -nologo -v q -clp:ErrorsOnly >&2
+out=$(dotnet build "$root/src/Mellavia.csproj" -c Release -nologo -v q 2>&1) || { echo "$out" >&2; exit 1; }
 exec dotnet "$root/src/bin/Release/net10.0/Mellavia.dll" "$@"
