@@ -20,13 +20,6 @@ namespace Mellavia.Tests
 
 		static string Tap(int f, int x, int y) { return $"{f} down {x} {y}\n{f + 2} up {x} {y}\n"; }
 
-		/// <summary>The frames of the trace lines that hold what.</summary>
-		static List<int> Frames(Game game, string what)
-		{
-			return game.Output.Split('\n').Where(l => l.StartsWith("[frame ") && l.Contains(what))
-				.Select(l => int.Parse(l[7..l.IndexOf(']')])).ToList();
-		}
-
 		[Fact]
 		public void Stage1PlaysFromTheIntro_DiggingBeatsAHero_HeroNumAndScoreAreSaved()
 		{
@@ -44,7 +37,7 @@ namespace Mellavia.Tests
 			Assert.InRange(play, start + 100, 700);
 			Assert.InRange(game.FrameOf(Dig), play, 1400);
 			Assert.Contains("Hero is dead...", game.Output);
-			Assert.True(Frames(game, "scene ModeSelectScene").Last() > 1430, game.Output);
+			Assert.True(game.Frames("scene ModeSelectScene").Last() > 1430, game.Output);
 
 			var save = game.Save;
 			Assert.True(save.heroNum >= 1, game.Output);
@@ -70,7 +63,7 @@ namespace Mellavia.Tests
 			int total = game.FrameOf("se /Application/SoundData/puzzle/se204_result_total");
 			Assert.True(total > count);
 			Assert.Contains("GameOver!", game.Output);
-			Assert.InRange(Frames(game, "scene ModeSelectScene").Last(), total + 1, 3150);
+			Assert.InRange(game.Frames("scene ModeSelectScene").Last(), total + 1, 3150);
 		}
 
 		[Fact]
@@ -89,11 +82,11 @@ namespace Mellavia.Tests
 
 			int pause = game.FrameOf("se206_pause");
 			Assert.InRange(pause, 450, 1000);
-			var digs = Frames(game, Dig);
+			var digs = game.Frames(Dig);
 			Assert.DoesNotContain(digs, f => f < 1230);
 			Assert.Contains(digs, f => f > 1260 && f < 1320);
-			Assert.True(Frames(game, "se206_pause").Count >= 2);
-			Assert.InRange(Frames(game, "scene ModeSelectScene").Last(), 1336, 1900);
+			Assert.True(game.Frames("se206_pause").Count >= 2);
+			Assert.InRange(game.Frames("scene ModeSelectScene").Last(), 1336, 1900);
 			Assert.True(game.Save.score_normal > 0);
 		}
 	}

@@ -67,12 +67,17 @@ namespace Mellavia.Tests
 			return Output;
 		}
 
+		/// <summary>The frames of the trace lines that hold what.</summary>
+		public List<int> Frames(string what)
+		{
+			return Output.Split('\n').Where(l => l.StartsWith("[frame ") && l.Contains(what))
+				.Select(l => int.Parse(l[7..l.IndexOf(']')])).ToList();
+		}
+
 		/// <summary>The frame of the first trace line that holds what, or -1.</summary>
 		public int FrameOf(string what)
 		{
-			foreach (var line in Output.Split('\n'))
-				if (line.StartsWith("[frame ") && line.Contains(what)) return int.Parse(line[7..line.IndexOf(']')]);
-			return -1;
+			return Frames(what).DefaultIfEmpty(-1).First();
 		}
 	}
 }
