@@ -319,7 +319,7 @@ namespace Mellavia
 				}
 				return;
 			}
-			if( ( mFrameCount == 0 ) && ( mFrames[ mIndex ].mSeName != null ) )
+			if( ( mFrameCount == 0 ) && ( mAnimateElapsedTime == 0f ) && ( mFrames[ mIndex ].mSeName != null ) )
 			{
 				StandardGameSoundEffect.Play( mFrames[ mIndex ].mSeName );
 			}
