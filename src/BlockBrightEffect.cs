@@ -154,6 +154,11 @@ namespace Mellavia
             sprite.Y = Y;
             sprite.Z = Z;
 
+            sprite.R = (byte)rAnim.GetNowValue();
+            sprite.G = (byte)gAnim.GetNowValue();
+            sprite.B = (byte)bAnim.GetNowValue();
+            sprite.A = (byte)aAnim.GetNowValue();
+
             sprite.AngleDeg = rotAnim.GetNowValue();
             // Scale offset goes from 0 to -0.5, so the sprite shrinks from full size to half size.
             sprite.ScaleX = sprite.ScaleY = 1 + scaleAnim.GetNowValue();
@@ -192,7 +197,7 @@ namespace Mellavia
             bAnim.SetForward();
             bAnim.IS_LOOP = bLoop;
 
-			// Alpha is set here and never read from aAnim afterwards, so the sprite keeps A 128.
+			// Alpha starts at 128 here and then follows aAnim while drawing.
 			sprite.A = 128;
 			aAnim.Reset();
 			aAnim.SetFrame(0, 128, blinkInterval);
