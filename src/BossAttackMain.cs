@@ -159,6 +159,7 @@ namespace Mellavia
 							wnd.BeginMessage( UIStringTable.Get( UIStringID.ID_MAOU_BOSS_TIMEOVER ),
 															PuzzleMessage.FaceType.Maou2, 5 );
 							Stat = PuzzleMain.PuzzleStat.GameOver;
+							Result = PuzzleMain.ResultStat.GameOver;
 							puzzleBase.Enable = false;
 							dungeon.DispMonsterGauge = dungeon.DispHeroGauge = false;
 							updateHero = false;
@@ -281,8 +282,8 @@ namespace Mellavia
 								break;
 							}
 							// bGameOver is set only by the game itself, not by the time-over
-							// branch. A time-over therefore goes to ProcClear.
-							if( !bGameOver ) ProcClear();
+							// branch. A time-over is recognised by its GameOver result.
+							if( !bGameOver && Result != PuzzleMain.ResultStat.GameOver ) ProcClear();
 							else ProcGameOver();
 							break;
 			}
