@@ -37,9 +37,9 @@ namespace Mellavia
             Boundary b = new Boundary();
             b.sphere = a.sphere * f;
             b.extent = a.extent * f;
-            // W is overwritten with the unscaled radius squared, so a radius of 2 stays 4 whatever
-            // f is.
-            b.extent.W = a.sphere.W * a.sphere.W;
+            // W is overwritten with the scaled radius squared, so a radius of 2 with f of 3
+            // gives 36.
+            b.extent.W = b.sphere.W * b.sphere.W;
             return b;
         }
     }
