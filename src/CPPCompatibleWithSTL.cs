@@ -182,6 +182,10 @@ namespace Mellavia
             /// </summary>
             public void resize(int s)
             {
+                if (s < Count)
+                {
+                    this.RemoveRange(s, Count - s);
+                }
                 this.Capacity = s;
                 for (int i = Count; i < s; i++)
                 {
@@ -190,7 +194,7 @@ namespace Mellavia
             }
 
             /// <summary>
-            /// Only growth adds items. In the other branch Count is not reduced, and only Capacity
+            /// Only growth adds items. In the other branch Count is reduced to s, and Capacity
             /// is set.
             /// </summary>
             public void resize(int s, Type v)
@@ -205,6 +209,7 @@ namespace Mellavia
                 }
                 else
                 {
+                    this.RemoveRange(s, base.Count - s);
                     this.Capacity = s;
                 }
             }
@@ -232,12 +237,16 @@ namespace Mellavia
             /// <summary>
             /// After RemoveAt, the next element slides into i's slot, so i is stepped back one. A
             /// caller's following ++ then lands on that next element, matching the C++
-            /// erase-in-loop idiom. At index 0 the step back has no effect, because Decrement stops
-            /// at 0.
+            /// erase-in-loop idiom. At index 0 an iterator at -1 is returned instead, because
+            /// Decrement stops at 0.
             /// </summary>
             public iterator erase(iterator i)
             {
                 this.RemoveAt(i.GetIndex());
+                if (i.GetIndex() == 0)
+                {
+                    return new iterator(this, -1);
+                }
                 i--;
                 return i;
             }
@@ -310,6 +319,10 @@ namespace Mellavia
             public iterator erase(iterator i)
             {
                 this.RemoveAt(i.GetIndex());
+                if (i.GetIndex() == 0)
+                {
+                    return new iterator(this, -1);
+                }
                 i--;
                 return i;
             }
@@ -374,7 +387,7 @@ namespace Mellavia
                 {
 
                     Console.Write(e);
-                    return new pair<iterator, bool>(null,true);
+                    return new pair<iterator, bool>(null,false);
 
                 }
 
@@ -509,8 +522,8 @@ namespace Mellavia
             /// <summary>
             /// Forward Fisher-Yates: each element at offset k (from 1) swaps with an offset picked
             /// in 0..k. Starting at 0 over 4 items: offset 1 picks 0..1, offset 2 picks 0..2,
-            /// offset 3 picks 0..3. The offset is added to start, so it matches the element's
-            /// position only when start is at index 0.
+            /// offset 3 picks 0..3. The offset is added to start, so it is counted from start
+            /// rather than from index 0.
             /// </summary>
             public static void random_shuffle<Type>(IIterator<Type> start, IIterator<Type> end, RandomShufflePredicate del)
             {
@@ -522,7 +535,7 @@ namespace Mellavia
                 }
                 // j is always i + 1 here, so the modulo below bounds the pick to 0..i. Whatever
                 // del returns, the result stays inside what has been visited so far.
-                for (int i = start.GetIndex(), j = 2; (i = i + 1) != end.GetIndex(); ++j)
+                for (int i = 0, j = 2; (i = i + 1) != end.GetIndex() - start.GetIndex(); ++j)
                 {
                     iter_swap((start + (i)), (start + (int)((del((uint)j)) % j)));
                 }
