@@ -34,10 +34,11 @@ namespace Mellavia
 		public CautionMask(){
 			for(int i = 0;i < cautionSp.Length;i++){
 				cautionSp[i] = new Sprite2D( "/Application/C/puzzleData/Caution.png", false);
-				// The lambda captures the loop variable, so by the time the image loads it may
+				// The lambda must not capture the loop variable, as by the time the image loads it may
 				// point past the array; sizing here must not rely on i.
+				int idx = i;
 				cautionSp[i].SetOnLoadDelegate( () => {
-					cautionSp[i].SetDefaultSize();
+					cautionSp[idx].SetDefaultSize();
 				} );
 				moveAnim[i] = new Animation(3,true);
 				moveAnim[i].Suspend();
