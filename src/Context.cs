@@ -67,9 +67,8 @@ public abstract class Context
 			}
 		}
 
-		// This resets the head's action, which may be an existing child rather than the one just
-		// inserted.
-		mContextEntry.ResetAction();
+		// This resets the action of the child just inserted.
+		inChildContext.ResetAction();
 
         if (inIsRunChildContextNow)
         {
