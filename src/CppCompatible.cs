@@ -29,7 +29,7 @@ namespace Mellavia {
 			public ArrayPointer(params Type[] values) : this(0, values){}
 			public ArrayPointer(int inIdx, params Type[] values)
 			{
-				Values = values; idx = 0;
+				Values = values; idx = inIdx;
 			}
 			
 			public ArrayPointer(int inIdx, ArrayPointer<Type> inBasePointer)
