@@ -79,7 +79,7 @@ namespace Mellavia
 			sCullFaceEnable		= false;
 			sCullFaceDirection	= CullFaceDirection.Cw;
 			s_Graphics.SetCullFace( CullFaceMode.Back, CullFaceDirection.Cw );
-			s_Graphics.Enable(EnableMode.CullFace);
+			s_Graphics.Disable(EnableMode.CullFace);
 
 			sDepthTestEnable	= true;
 			s_Graphics.Enable(EnableMode.DepthTest);
@@ -272,6 +272,8 @@ namespace Mellavia
 			s_ShaderXYZUVC2D = null;
 			s_ShaderXYZC2D.Dispose();
 			s_ShaderXYZC2D = null;
+			s_Graphics.Dispose();
+			s_Graphics = null;
 		}
 
 		public static void Set2DResolution(Resolution reso)
@@ -612,8 +614,8 @@ namespace Mellavia
 		}
 
 		/// <summary>
-		/// Writes z without negating it, unlike the UV paths, but CreateCmd2D still stores -z as
-		/// the sort key.
+		/// Negates z as the UV paths do, so the depth written matches the -z sort key stored by
+		/// CreateCmd2D.
 		/// </summary>
 		public static bool DrawSprite(float x0, float y0, float x1, float y1, float z, Rgba color)
 		{
@@ -630,6 +632,7 @@ namespace Mellavia
 		    s_PrimitiveList[s_PrimitiveCount].Mode = DrawMode.TriangleStrip;
 		    s_PrimitiveList[s_PrimitiveCount].First = s_VertsOfsXYZC;
 		    s_PrimitiveList[s_PrimitiveCount].Count = 4;
+			z = -z;
 		    int i = s_VertsOfsXYZC;
 		    s_ArrayXYZC[i].x = x0; s_ArrayXYZC[i].y = y0; s_ArrayXYZC[i].z = z; s_ArrayXYZC[i++].c = color;
 		    s_ArrayXYZC[i].x = x1; s_ArrayXYZC[i].y = y0; s_ArrayXYZC[i].z = z; s_ArrayXYZC[i++].c = color;
@@ -865,6 +868,9 @@ namespace Mellavia
 				mScene.Program.Parameters.Enable(BasicEnableMode.Lighting, mModel.LightEnable);
 				// mPass picks the opaque or the transparent pass, as set by DrawModel.
 				mModel.BasicModel.Draw(s_Graphics, mScene.Program, mPass);
+				sShaderProgram = null;
+				sVertexBuffer = null;
+				sTexture = null;
 				
 				cost_model += AppMain.ElapsedTicks - ticks1;
 			}
@@ -885,8 +891,8 @@ namespace Mellavia
 			{
 				var ticks1 = AppMain.ElapsedTicks;
 
-				// No shader, texture or buffer is set through the cache here, so anything the
-				// drawable binds is left in place for later cached calls.
+				// No shader, texture or buffer is set through the cache here; the cache is
+				// cleared after the drawable binds its own, as after a model.
 				s_Graphics.SetDepthRange(0.1f, 0.9f);
 				if (this.mDepthKey < 3000)
 				{
@@ -897,6 +903,9 @@ namespace Mellavia
 					Display.SetDepthEnable(false);
 				}
 				mDrawable.Draw(mScene, s_Graphics, mPass);
+				sShaderProgram = null;
+				sVertexBuffer = null;
+				sTexture = null;
 				
 				cost_model += AppMain.ElapsedTicks - ticks1;
 			}
