@@ -20,8 +20,8 @@ namespace Mellavia {
 		#endregion
 
 		/// <summary>
-		/// Builds every resource up front, so state changes later only restart animations and never
-		/// load anything. With async true the textures arrive later; IsLoaded and IsLoadedAll
+		/// Builds every resource up front except the Win sheet, which BeginWin loads on first use;
+		/// other state changes only restart animations. With async true the textures arrive later; IsLoaded and IsLoadedAll
 		/// report when they are ready.
 		/// </summary>
 		public DungeonHero(HeroType type, int no, bool async = false) {
@@ -42,7 +42,7 @@ namespace Mellavia {
 			);
 
 			// One sheet per HeroAnimation slot. The Win slot is skipped, so heroAnim[Win] stays
-			// null and IsLoadedAll skips it the same way.
+			// null until BeginWin creates it, and IsLoadedAll skips it the same way.
 			for(int i = 0; i < (int)HeroAnimation.Max; i++) {
 				if(i == (int)HeroAnimation.Win) continue;
 				string path = GetHeroPath(Type, No, i);
@@ -659,6 +659,10 @@ namespace Mellavia {
 		/// ‚‚Ý‚ç‚¢ŠJŽn
 		/// </summary>
 		public void BeginWin() {
+			if(heroAnim[(int)HeroAnimation.Win] == null) {
+				heroAnim[(int)HeroAnimation.Win] = CreateHeroAnimation(Type, No, (int)HeroAnimation.Win, true);
+				heroAnim[(int)HeroAnimation.Win].Y = -100;
+			}
 			heroAnim[(int)HeroAnimation.Win].Setup(4, false, false);
 			stat = HeroState.Win;
 		}
@@ -679,8 +683,8 @@ namespace Mellavia {
 		}
 
 		/// <summary>
-		/// Requires every constructed sheet plus both sprites to be loaded. heroAnim[Win] is never
-		/// created, so it is skipped.
+		/// Requires every constructed sheet plus both sprites to be loaded. heroAnim[Win] is created
+		/// only by BeginWin, so it is skipped.
 		/// </summary>
 		public bool IsLoadedAll() {
 			for(int i = 0; i < (int)HeroAnimation.Max; i++) {
