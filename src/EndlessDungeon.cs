@@ -962,8 +962,16 @@ namespace Mellavia
 						if (type==TypeSpecialAttack.Random6)	num = 6;
 
 						// Keeps drawing random cells until num of them are found that are neither
-						// the next-row block nor already Ojama. The last row is never picked. The
-						// same cell can be picked more than once.
+						// the next-row block nor already Ojama, unless no such cell exists. The last
+						// row is never picked. The same cell can be picked more than once.
+						bool anyFree = false;
+						for (int ch = 0; ch < parent.GetPuzzleBase().HorzCount && !anyFree; ch++) {
+							for (int cv = 0; cv < parent.GetPuzzleBase().VertCount-1; cv++) {
+								PuzzleBlock cell = parent.GetPuzzleBase().GetBlock(ch, cv);
+								if (!cell.IsNext && cell.Type != BlockType.Ojama) { anyFree = true; break; }
+							}
+						}
+						if (!anyFree)	num = 0;
 						while (num>0) {
 							int h = (PuzzleBase.sRandom.GetI()%parent.GetPuzzleBase().HorzCount);
 							int v = (PuzzleBase.sRandom.GetI()%(parent.GetPuzzleBase().VertCount-1));
