@@ -283,6 +283,7 @@ namespace Mellavia
         if( s2 != "なし" ) num++;
         string s3 = GetC( row, (int)col.msg_skill3 );
         if( s3 != "なし" ) num++;
+        if( num == 0 ) return dest;
         switch( PuzzleBase.sRandom.GetI() % num )
         {
           case 0: dest = s1; break;
