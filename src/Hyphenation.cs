@@ -130,6 +130,7 @@ namespace Mellavia
 		public StringCollection DoHyphenation(string text)
 		{
 			string	_str;
+			stringCollection = new StringCollection();
 			string[] _listBase = GetStringArray(text);
 			
 			int width;		//最小文字数の確定　無理に文字数増やしても計算に時間がかかるだけ
@@ -146,8 +147,7 @@ namespace Mellavia
 				
 				if(width <= dispWidth) 			//文字の大きさが基準値以下であればそのまま表示する
 				{
-					// The collection is never cleared, so repeated calls append to earlier
-					// results.
+					// Each call fills a fresh collection, so earlier results are not appended to.
 					stringCollection.Add(_str);	//まずは無条件で表示する
 				} else {
 					ProcHyphenation(_str);		//表示できなければ改行功
@@ -177,7 +177,7 @@ namespace Mellavia
 			{
 				//最小保証数（minCharNum)1文字づつ追加をかける。基準値を逸脱した場合、その文字の手前で改行する
 				//これにより、minCharNum未満の数以下の改行が発生しない どんなに表示できるとしても、minCharNum文字以下の場合は改行しない
-				for(int i=minCharNum; i<=len; i++)
+				for(int i=Math.Max(Math.Min(minCharNum, len), 1); i<=len; i++)
 				{
 					// The search starts at minCharNum characters, so lines shorter than that are
 					// never produced by a break.
@@ -186,15 +186,14 @@ namespace Mellavia
 					
 					// The first prefix wider than dispWidth sets the break one character earlier.
 					if(width>dispWidth) {				//横幅の限界値(dispWidth)に達したので、1文字前を改行の親文字とする
-						workIndex = i-1;				//基準値を超えたので-1 改行処理で若干作業を余分に行うが確実性を重視する。重視は重要だ
+						workIndex = Math.Max(i-1, 1);				//基準値を超えたので-1 改行処理で若干作業を余分に行うが確実性を重視する。重視は重要だ
 						break;
 					}
 				}
 
-				// If no prefix overflows, workIndex keeps its last value; with workIndex 0 this
-				// read falls before the string start.
+				// The search always reaches the whole remainder, so workIndex is at least 1 here.
 				ch		= text[workIndex-1];				//ひとつ前の文字	CheckCharEndを使う際の比較用文字
-				chBefore= text[workIndex];					//	CheckCharStartを使う際の比較用文字				
+				chBefore= workIndex < len ? text[workIndex] : ' ';					//	CheckCharStartを使う際の比較用文字				
 				
 				//改行するための親文字が禁則に引っかかる場合は文字を調整する
 				if(CheckCharStart(chBefore))		//文頭にすると困る文字は
@@ -208,7 +207,7 @@ namespace Mellavia
 					text = text.Substring(workIndex+1, len-workIndex-1);// 　作業用変数から入りそうになった文字を外して、改行用の文字を新たに用意(末尾判定)
 					
 				}
-				else if(CheckCharEnd(ch))			//文末になると困る文字は
+				else if(workIndex > 1 && CheckCharEnd(ch))			//文末になると困る文字は
 				{
 					// An opening mark before the break is pushed down to the next line, making
 					// this line one character shorter.
