@@ -224,7 +224,7 @@ namespace Mellavia
 			public override bool Equals (object obj)
 			{
 				var ref_ = obj as TriInfo;
-				if ( ref_ != null )
+				if ( (object)ref_ != null )
 				{	
 					return this == ref_ ;
 				}
@@ -790,7 +790,7 @@ namespace Mellavia
 			public override bool Equals(object obj)
 			{
 			    var ref_ = obj as ValueBase<ValueType>;
-			    if ( ref_ != null )
+			    if ( (object)ref_ != null )
 			    {	
 			        return this == ref_ ;
 			    }
