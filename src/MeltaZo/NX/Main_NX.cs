@@ -47,6 +47,8 @@ namespace MeltaZo.NX
             FolderPath = folderPath;
 			ImageDic = imageDic;
 
+			if (LayerList == null)
+				LayerList = new List<Layer>();
 			LayerList.Clear();
 			foreach (var layer in layers) {
 				layer.Initialize(this);
@@ -643,7 +645,7 @@ namespace MeltaZo.NX
 		{
 			base.Initialize();
 
-			if (ImageId == "")
+			if (string.IsNullOrEmpty(ImageId))
 				return;
 
 			var canvas = Canvas;
