@@ -59,8 +59,8 @@ namespace Mellavia
                 {
                     BasicBone bone = m_pModel.GetNode(n);
 
-                    // Rotation, then scale, then translation, taken from the bone's local pose.
-                    nodeLocalModel_[n] = bone.Rotation.ToMatrix4() * Matrix4.Scale(bone.Scaling) * Matrix4.Translation(bone.Translation);
+                    // Scale, then rotation, then translation, taken from the bone's local pose.
+                    nodeLocalModel_[n] = Matrix4.Translation(bone.Translation) * bone.Rotation.ToMatrix4() * Matrix4.Scale(bone.Scaling);
                 }
             }
             return nodeLocalModel_;
@@ -200,9 +200,9 @@ namespace Mellavia
                 for (int n = 0; n < nodeLocalParent_.Length; n++ )
                 {
                     BasicBone bone = m_pModel.GetNode(n);
-                    // Uses the parent bone's matrix; a root with a negative ParentBone would index
-                    // out of range.
-                    nodeLocalParent_[n] = GetNodeLocalModel()[bone.ParentBone];
+                    // Uses the parent bone's matrix; a root with a negative ParentBone gets the
+                    // identity.
+                    nodeLocalParent_[n] = bone.ParentBone >= 0 ? GetNodeLocalModel()[bone.ParentBone] : Matrix4.Identity;
                 }
             }
 		    return nodeLocalParent_;
