@@ -29,6 +29,8 @@ namespace Mellavia
 				{
 					Text = Text.Insert(0, "0");
 				}
+				
+				if(Text.Length > digitNum) Text = new string('9', digitNum);
 			}
 		}
 		
