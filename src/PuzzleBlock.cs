@@ -482,6 +482,8 @@ namespace Mellavia
 			unionEffect = null;
 			targetEffect.Dispose();
 			targetEffect = null;
+			frameEffect.Dispose();
+			frameEffect = null;
 			pickSp.Dispose();
 			pickSp = null;
 		}
