@@ -247,7 +247,7 @@ namespace Mellavia
 				Fade.Process();
 				// A return from pause is honoured only after the fade is done, then pause is
 				// cleared and the mode-select menu is chosen.
-				if(mainPhase.IsReturn && Fade.IsComplete() && GameMain.IsPause) {
+				if(mainPhase != null && mainPhase.IsReturn && Fade.IsComplete() && GameMain.IsPause) {
 					libdef.RELEASE<EndlessMain>(ref mainPhase);
 					SaveData.Save();
 					GameMain.IsPause = !GameMain.IsPause;
