@@ -118,8 +118,9 @@ namespace Mellavia
 				if(this.mEntry.randomList == null || this.mEntry.randomList.Length == 1)
 				{// １個しかないサウンドグループ
 					this.mSoundList = new Sce.PlayStation.Core.Audio.Sound[1];
-					string filename = path + this.mEntry.filename + ".wav";
+					string filename = path + this.mEntry.filename;
 					if(this.mEntry.randomList!=null)filename += this.mEntry.randomList[0];
+					filename += ".wav";
 					try
 					{
 						this.mSoundList[0] = new Sce.PlayStation.Core.Audio.Sound(filename);
@@ -647,6 +648,7 @@ namespace Mellavia
 										if(!object.ReferenceEquals(filename , null) && filename.Equals(command.mParamS))
 										{// 現在ロード中のBGMを再生指示
 											sBgmPlayer.Volume = 1.0f;
+											if(sBgmPlayer.Status == Sce.PlayStation.Core.Audio.BgmStatus.Stopped)sBgmPlayer.Play();
 										}else
 										{
 											// With a track playing and a fade time, the current
@@ -828,7 +830,7 @@ namespace Mellavia
 							if(now > duetime)
 							{
 								// Restores full volume, since a new track is always loaded at 0.
-								sBgmPlayer.Volume = 1.0f;
+								if(!object.ReferenceEquals(sBgmPlayer , null))sBgmPlayer.Volume = 1.0f;
 								state = ThreadState.Idle;
 							}
 							break;
