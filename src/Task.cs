@@ -302,27 +302,26 @@ namespace Mellavia
 
 			if( ListChild.size() != 0 )
 			{
-				TaskList.iterator i = ProcChildIterator;
-				i = ListChild.begin();
+				ProcChildIterator = ListChild.begin();
 
-				while( i != ListChild.end() )
+				while( ProcChildIterator != ListChild.end() )
 				{
-					TaskList.iterator next = i;
+					TaskList.iterator next = ProcChildIterator;
 
 					// A child's handler may dispose siblings or empty this list; the checks after
 					// the call stop the walk instead of going on with a stale iterator.
-					i.Entity.TaskProcessSub( id, pri );
+					ProcChildIterator.Entity.TaskProcessSub( id, pri );
 
 					libdef.assert( KeyCode == KEYCODE );
 
 					if( ListChild.size() == 0 ) { break; }
-					if( i == ListChild.end() ) { break; }
-					// Moves on only when the iterator was left where it was; i is a copy of
-					// ProcChildIterator, not the field itself.
-					if( i == next ) { i++; }
+					if( ProcChildIterator == ListChild.end() ) { break; }
+					// Moves on only when the iterator was left where it was; the walk uses the
+					// field ProcChildIterator itself, so a Dispose resetting it is seen here.
+					if( ProcChildIterator == next ) { ProcChildIterator++; }
 				}
 				
-				i = ListChild.end();
+				ProcChildIterator = ListChild.end();
 			}
 		}
 
@@ -346,23 +345,22 @@ namespace Mellavia
 
 			if( ListChild.size() != 0 )
 			{
-				TaskList.iterator i = MessageChildIterator;
-				i = ListChild.begin();
+				MessageChildIterator = ListChild.begin();
 
-				while( i != ListChild.end() )
+				while( MessageChildIterator != ListChild.end() )
 				{
-					TaskList.iterator next = i;
+					TaskList.iterator next = MessageChildIterator;
 
-					i.Entity.TaskMessageAll( msg, arg ,parg);
+					MessageChildIterator.Entity.TaskMessageAll( msg, arg ,parg);
 
 					libdef.assert( KeyCode == KEYCODE );
 
 					if( ListChild.size() == 0 ) { break; }
-					if( i == ListChild.end() ) { break; }
-					if( i == next ) { i++; }
+					if( MessageChildIterator == ListChild.end() ) { break; }
+					if( MessageChildIterator == next ) { MessageChildIterator++; }
 				}
 
-				i = ListChild.end();
+				MessageChildIterator = ListChild.end();
 			}
 		}
 	}
