@@ -717,14 +717,16 @@ namespace Mellavia
             // Total length of the caption in frames, summed over every main keyframe's wait. For
             // Alpha that is 5+15+30+0 = 50. For Win it is 8+1+4+40+1+6+8 = 68.
             var frameCount = this.mFrames.Select(v => v.mWaitFrameCount).Sum();
-            // The dim overlay uses the same 5-frame ramp-up, a middle hold and a 30-frame
-            // fade-out, so its total equals the caption's total. For Alpha the middle hold is
+            // The dim overlay uses a ramp-up of up to 5 frames, a middle hold and a fade-out of up
+            // to 30 frames, so its total equals the caption's total. For Alpha the middle hold is
             // 50-30-5 = 15 frames. For Win it is 33.
-            DimAnimation.SetFrame(0, 0f, 5);
-            // The middle segment takes whatever time remains after the fixed 5 ramp-up frames and
-            // 30 fade-out frames, so the overlay ends on the same frame as the caption.
-            DimAnimation.SetFrame(1, 255f, frameCount - 30 - 5);
-            DimAnimation.SetFrame(2, 255f, 30);
+            var rampUpCount = Math.Min(5, frameCount);
+            var fadeOutCount = Math.Min(30, frameCount - rampUpCount);
+            DimAnimation.SetFrame(0, 0f, rampUpCount);
+            // The middle segment takes whatever time remains after the ramp-up and fade-out
+            // frames, so the overlay ends on the same frame as the caption.
+            DimAnimation.SetFrame(1, 255f, frameCount - rampUpCount - fadeOutCount);
+            DimAnimation.SetFrame(2, 255f, fadeOutCount);
             DimAnimation.SetFrame(3, 0f, 0);
         }
 
