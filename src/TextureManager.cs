@@ -252,7 +252,15 @@ namespace Mellavia
                     // ここでは同期的に読み込む
                     ImageInfo info = new ImageInfo();
                     // Texture creation happens on the calling thread here, always as Rgba.
-                    info.Tex = new Texture2D(filename, false, PixelFormat.Rgba);
+                    try
+                    {
+                        info.Tex = new Texture2D(filename, false, PixelFormat.Rgba);
+                    }
+                    catch (Exception)
+                    {
+                        libdef.Log( 2, "Warning: TextureManager.SyncLoad: FileNotFound: " + filename );
+                        info.Tex = null;
+                    }
                     imageCache.Add(filename, info);
                     ++loadedCount;
                 }
@@ -357,7 +365,7 @@ namespace Mellavia
 		)
 		{
 			int id = GetTextureID( texture );
-			if ( id >= 0 ) {
+			if ( texture != null && id >= 0 ) {
 				Entry entity = sTextureList[ id ];
 				entity.mLinkCount--;
 				// リンク数が0ならばテクスチャを削除する
