@@ -127,7 +127,7 @@ namespace Mellavia
 				// ポーズ抹消判定
 				Fade.Process();
 				// Unlike PuzzleTask, leaving through pause here does not save.
-				if(mainPhase.IsReturn && Fade.IsComplete() && GameMain.IsPause) {
+				if(mainPhase != null && mainPhase.IsReturn && Fade.IsComplete() && GameMain.IsPause) {
 					libdef.RELEASE<EndlessMain>(ref mainPhase);
 					GameMain.IsPause = !GameMain.IsPause;
 					GameMenu.g_Menu.NextMenu = GameMenu.MenuType.MODESELECT;
