@@ -480,10 +480,10 @@ namespace Mellavia
         public static Vector4 QuaternionMultiply(Vector4 qa, Vector4 qb)
         {
             return new Vector4 {
-				X = qb.W * qa.X + qb.X * qa.W + qb.Y * qa.Z + qb.Z * qa.Y,
-				Y = qb.W * qa.Y + qb.Y * qa.W + qb.Z * qa.X + qb.X * qa.Z,
-				Z = qb.W * qa.Z + qb.Z * qa.W + qb.X * qa.Y + qb.Y * qa.X,
-				W = qb.W * qa.W + qb.X * qa.X + qb.Y * qa.Y + qb.Z * qa.Z
+				X = qb.W * qa.X + qb.X * qa.W + qb.Y * qa.Z - qb.Z * qa.Y,
+				Y = qb.W * qa.Y + qb.Y * qa.W + qb.Z * qa.X - qb.X * qa.Z,
+				Z = qb.W * qa.Z + qb.Z * qa.W + qb.X * qa.Y - qb.Y * qa.X,
+				W = qb.W * qa.W - qb.X * qa.X - qb.Y * qa.Y - qb.Z * qa.Z
 			};
         }
 
@@ -745,7 +745,13 @@ namespace Mellavia
         }
 
         public static void random_shuffle(int[] a) {
-            Array.Sort(a, (x, y) => rand() % 2 == 0 ? x : y);
+            Array.Sort(RandomKeys(a.Length), a);
+        }
+        private static int[] RandomKeys(int n) {
+            var keys = new int[n];
+            for (int i = 0; i < n; i++)
+                keys[i] = random.Next();
+            return keys;
         }
         class RandomCompare : System.Collections.IComparer {
             public int Compare(object x, object y)
@@ -756,7 +762,7 @@ namespace Mellavia
 
         public static void random_shuffle(int[] a, int inLength)
         {
-            Array.Sort(a, 0, inLength, new RandomCompare());
+            Array.Sort(RandomKeys(a.Length), a, 0, inLength);
         }
 
         public static string LoadFile(string inFileName, out int outSize)
