@@ -297,7 +297,7 @@ namespace Mellavia
 			Vector4 xz0;
 			Vector4 xz1;
 
-			if (Length2(vec0) != Length2(vec1)) {
+			if ((LengthXZ2(vec0) != 0.0f) && (LengthXZ2(vec1) != 0.0f)) {
 				xz0 = XZ(vec0);
 				xz1 = XZ(vec1);
 				len0 = xz0.Length();
@@ -492,7 +492,7 @@ namespace Mellavia
 			// fovdeg of about 98.2.
 			len = lenXZ * FMath.Tan(fovdegbase * 0.5f * DEGTORAD);
 			angtgt = FMath.Atan(len / dsttgt);
-			pos = posbase + posd * (lenXZ - dsttgt);
+			pos = posbase + posd * ((lenXZ - dsttgt) / lenXZ);
 			fovdeg = angtgt * 2.0f * RADTODEG;
 		}
 
@@ -505,9 +505,9 @@ namespace Mellavia
 
 			// 初期化
 			m.ColumnZ = NormalizeXZ(mat.ColumnZ);
-			// Using Z flattened onto XZ with the old Y makes the rebuilt X horizontal, and Y then
+			// Using Z flattened onto XZ with the up vector makes the rebuilt X horizontal, and Y then
 			// follows from Z and X.
-			m.ColumnX = geometry.Normalize(Cross(mat.ColumnY, m.ColumnZ));
+			m.ColumnX = geometry.Normalize(Cross(new Vector4(0.0f, 1.0f, 0.0f, 0.0f), m.ColumnZ));
 			m.ColumnY = Cross(m.ColumnZ, m.ColumnX);
 			m.ColumnW = mat.ColumnW;
 
