@@ -297,9 +297,11 @@ namespace Mellavia
 		// ミラーモードをセット
 		public void SetMirror(BOOL flag)
 		{
-			// This does not mark the camera dirty, so a change takes effect only after some camera
-			// setter sets mCameraDirty to 2.
-			bMirror = flag;
+			// A change marks the camera dirty so the next Setup rebuilds the view.
+			if (bMirror != flag) {
+				bMirror = flag;
+				mCameraDirty = 2;
+			}
 		}
 
 		// ミラーモードを取得
