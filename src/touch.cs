@@ -161,7 +161,7 @@ namespace Mellavia
 						}
 					}
 				}
-				else
+				else if( ntouchid >= 0 )
 				{
 					// Any repeated sample for a known touch, Canceled included, first becomes
 					// Move; the Up/Canceled test below then overrides it to Up.
