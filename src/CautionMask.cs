@@ -16,10 +16,10 @@ namespace Mellavia
 	/// </summary>
 	public class CautionMask : libdef,IDisposable{
 		Sprite2D cautionMask;
-		float tz;
+		float z;
 		public float Z{
-			get{return tz;}
-			set{tz = value;}
+			get{return z;}
+			set{z = value;}
 		}
 		/// <summary>
 		/// Slots 0 and 1 fall from above the screen; slots 2 and 3 are turned 180 degrees and rise

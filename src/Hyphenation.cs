@@ -36,10 +36,10 @@ namespace Mellavia
 		
 		//TEST用
 		//設定フォントの〇に対する1キャラの大きさの比 (旧)文字ごとに1文字当たりの大きさも調べて比率を計算するのがベストか？
-		private float fh;
+		private float scaleChar;
 		public float ScaleChar {
-			get { return fh;}
-			set { fh = value;}
+			get { return scaleChar;}
+			set { scaleChar = value;}
 		}
 		
 		/// <summary>

@@ -32,8 +32,8 @@ namespace Mellavia
 			Wait,		//7
 			FadeOut,	//8
 		}
-		ResultPhase me = ResultPhase.FadeIn;
-		public ResultPhase Phase { get {return me;} set {me = value;} }
+		ResultPhase phase = ResultPhase.FadeIn;
+		public ResultPhase Phase { get {return phase;} set {phase = value;} }
 
 		public enum ResultRank
 		{
@@ -80,11 +80,11 @@ namespace Mellavia
 		float timeAdd;
 		ResultRank resultRank;
 
-		private float mf;
+		private float z;
 		public float Z
 		{
-			set{mf = value;}
-			get{return mf;}
+			set{z = value;}
+			get{return z;}
 		}
 		public EndlessResult(bool bNormal)
 		{			

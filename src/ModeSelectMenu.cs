@@ -91,10 +91,10 @@ namespace Mellavia
 		/// Stat and Mode are static, so they outlive this screen. The constructor reads Stat to
 		/// open back into the submenu the player left, and the next scene reads Mode.
 		/// </summary>
-		private static MenuStat mo;
-		public static MenuStat Stat { get { return mo; } set { mo = value; } }
-		private static SelectMode mp;
-		public static SelectMode Mode { get { return mp; } set { mp = value; } }
+		private static MenuStat sStat;
+		public static MenuStat Stat { get { return sStat; } set { sStat = value; } }
+		private static SelectMode sMode;
+		public static SelectMode Mode { get { return sMode; } set { sMode = value; } }
 
 
 		// サブウインドウ

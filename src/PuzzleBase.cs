@@ -732,21 +732,21 @@ namespace Mellavia
 		private void DropBlock()
 		{
 			// 自由落下中のブロックが１つでもある場合は落下開始
-			Boolean b2 = false;
-			for (Int32 i = 0; i < columnList.Count && !b2; i++) {
+			Boolean bDrop = false;
+			for (Int32 i = 0; i < columnList.Count && !bDrop; i++) {
 				PuzzleColumn column = columnList[i];
-				for (Int32 j = 0; j < column.Count && !b2; j++) {
+				for (Int32 j = 0; j < column.Count && !bDrop; j++) {
 					PuzzleBlock block = column[j];
 					if( block.Stat == BlockStat.DropWait && block.Droppable )
 					{
-						b2 = true;
+						bDrop = true;
 						break;
 					}
 				}
 			}
 			
 			// ドロップブロックが無ければスライド終了
-			if( !b2 )
+			if( !bDrop )
 			{
 				Parent.HandleSlideStop();
 			}

@@ -44,8 +44,8 @@ namespace Mellavia
 			FileNotFound,		// ファイルが存在しない
 			NotDiskSpace,		// ディスクの空き容量エラー
 		}
-		private static	SaveDataError	er;											// 最後に発生したエラー
-		public static	SaveDataError	Error { get { return er; } set { er = value; } }
+		private static	SaveDataError	error;											// 最後に発生したエラー
+		public static	SaveDataError	Error { get { return error; } set { error = value; } }
 		[ThreadStatic]
 		private static	BinaryFormatter	bf = null;
 

@@ -488,12 +488,12 @@ namespace Mellavia
         /// <summary>
         /// Backing field for Init. This class only stores it and never reads it itself.
         /// </summary>
-        int es;
+        int init;
 
         public int Init
         {
-            get { return es; }
-            set { es = value; }
+            get { return init; }
+            set { init = value; }
         }
 
         /// <summary>
