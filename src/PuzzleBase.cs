@@ -162,7 +162,7 @@ namespace Mellavia
 		public PuzzleBase( PuzzleMain parent, float _x, float _y, Int32 horzCnt, Int32 vertCnt )
 		{
 			Parent    = parent;
-			sRandom.SetSeed( (UInt32)libdef.rand() );
+			sRandom.SetSeed( libdef.rand() );
 			Position  = new Vector2(_x, _y);
 			Size	  = new Vector2(blockSize.X * horzCnt, blockSize.Y * vertCnt);
 			HorzCount = horzCnt;

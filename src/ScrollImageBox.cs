@@ -285,17 +285,17 @@ namespace Mellavia
                             // keeping the overshoot so the spacing stays exact.
                             if(offsetX1 > (FrameWidth * 2))
                             {
-                                offsetX1 = (float)(-FrameWidth) + ((float)offsetX1 - (FrameWidth * 2));
+                                offsetX1 = (float)(-FrameWidth) + (offsetX1 - (FrameWidth * 2));
                                 rev1 = !rev1;
                             }
                             if(offsetX2 > (FrameWidth * 2))
                             {
-                                offsetX2 = (float)(-FrameWidth) + ((float)offsetX2 - (FrameWidth * 2));
+                                offsetX2 = (float)(-FrameWidth) + (offsetX2 - (FrameWidth * 2));
                                 rev2 = !rev2;
                             }
                             if(offsetX3 > (FrameWidth * 2))
                             {
-                                offsetX3 = (float)(-FrameWidth) + ((float)offsetX3 - (FrameWidth * 2));
+                                offsetX3 = (float)(-FrameWidth) + (offsetX3 - (FrameWidth * 2));
                                 rev3 = !rev3;
                             }
                         }

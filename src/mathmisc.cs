@@ -279,7 +279,7 @@ namespace Mellavia
 				} else if (cosang <= -1.0f) {
 					return PI;
 				} else {
-					ang = (float)Sce.PlayStation.Core.FMath.Acos(cosang);
+					ang = Sce.PlayStation.Core.FMath.Acos(cosang);
 					return ang <= PI ? ang : 0.0f;
 				}
 			} else {
@@ -309,7 +309,7 @@ namespace Mellavia
 				} else if (cosang <= -1.0f) {
 					return PI;
 				} else {
-					ang = (float)Sce.PlayStation.Core.FMath.Acos(cosang);
+					ang = Sce.PlayStation.Core.FMath.Acos(cosang);
 					return ang <= PI ? ang : 0.0f;
 				}
 			} else {

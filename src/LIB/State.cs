@@ -134,7 +134,7 @@ namespace Mellavia.LIB
 			{
 				// Records the state being left, so after the first change PrevState is the initial
 				// -1 value.
-				this.m_PrevState = (CPPCompatible.Enum<TargetEnum>)this.m_State;	// 直前のステートを保存
+				this.m_PrevState = this.m_State;	// 直前のステートを保存
 				this.m_State = state;					// ステートを変更
 				this.m_StateCount = 0;					// カウンタリセット
 				this.m_StateChangeWait = 0;				// 待ちリセット

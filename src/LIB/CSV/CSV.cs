@@ -78,7 +78,7 @@ namespace Mellavia.LIB.CSV
 			}
 			else if (isAFloat)
 			{
-				pNode = new NodeF((float)atof(pString.String));
+				pNode = new NodeF(atof(pString.String));
 			}
 			else
 			{

@@ -93,15 +93,15 @@ namespace Mellavia.LIB.CSV
 		public int
 			GetNumRow()
 		{
-			return (int)m_NodeMatrix.size();
+			return m_NodeMatrix.size();
 		}
 
 		public int
 			GetNumColumn( int row )
 		{
 			// Asserts are the only bounds check here; a bad row or column is not clamped.
-			assert( row < (int)GetNumRow() );
-			return (int)m_NodeMatrix[row].size();
+			assert( row < GetNumRow() );
+			return m_NodeMatrix[row].size();
 		}
 
 		public int
@@ -129,7 +129,7 @@ namespace Mellavia.LIB.CSV
 			GetNode( int row,
 							int column )
 		{
-			assert( column < (int)GetNumColumn( row ) );
+			assert( column < GetNumColumn( row ) );
 			return m_NodeMatrix[row][column];
 		}
 
