@@ -95,7 +95,7 @@ namespace Mellavia
 											,out uint minute
 											,out uint second)
 		{
-			second	= frame / 30;
+			second	= frame / SECOND;
 			minute	= second/60;
 			hour	= minute/60;
 

@@ -44,7 +44,7 @@ public class TimeLabel : NumberLabel
 			// Num is a frame count at 30 per second, so seconds are the remaining frames divided
 			// by 30. HOUR and MINUTE must be frame counts too for the subtraction to leave only
 			// seconds.
-			int	s = num / 30;
+			int	s = num / SECOND;
 			string	ss = s.ToString();	int	sl = ss.Length;	for( ; sl < 2; sl++ ) {	ss = ss.Insert(0, "0");	}
 	
 			// The hyphen form replaces only an all-zero time. Each part has already been padded to
@@ -165,8 +165,7 @@ public class TimeLabel : NumberLabel
 	{
 		// Milliseconds are converted to 30 frames per second to match the frame unit the Num
 		// setter divides by. For example, 1500 ms gives 45 frames, which is 1 second.
-		float	val = milliseconds * 30 / 1000;
-		Num = (int)val;
+		Num = (int)(milliseconds * FPS / 1000);
 	}
 	
 	/// <summary>
