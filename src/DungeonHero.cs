@@ -172,7 +172,7 @@ namespace Mellavia {
 		/// </summary>
 		public static FrameAnimation CreateHeroAnimation(HeroType heroType, int no, int animType, bool bLoop) {
 			string path = GetHeroPath(heroType, no, animType);
-			FrameAnimation anime = new FrameAnimation(
+			return new FrameAnimation(
 				path,
 				frameN[(int)heroType, animType],
 				frameH[(int)heroType, animType],
@@ -181,8 +181,6 @@ namespace Mellavia {
 				bLoop,
 				false
 			);
-
-			return anime;
 		}
 
 		public void Dispose() {

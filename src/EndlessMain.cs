@@ -1174,8 +1174,7 @@ namespace Mellavia {
 		/// </summary>
 		/// <returns>スキルターン</returns>
 		public int GetHeroTurn() {
-			int turn = info != null ? info.GetTurn(GetLevel()) : PuzzleBase.heroTurn;
-			return turn;
+			return info != null ? info.GetTurn(GetLevel()) : PuzzleBase.heroTurn;
 		}
 
 		/// <summary>

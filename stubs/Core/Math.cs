@@ -207,8 +207,7 @@ namespace Sce.PlayStation.Core
 		{
 			Vector3 f = Norm(new Vector3(center.X - eye.X, center.Y - eye.Y, center.Z - eye.Z));
 			Vector3 s = Norm(f.Cross(up)), u = s.Cross(f);
-			var m = new Matrix4(s.X, u.X, -f.X, 0, s.Y, u.Y, -f.Y, 0, s.Z, u.Z, -f.Z, 0, -s.Dot(eye), -u.Dot(eye), f.Dot(eye), 1);
-			return m;
+			return new Matrix4(s.X, u.X, -f.X, 0, s.Y, u.Y, -f.Y, 0, s.Z, u.Z, -f.Z, 0, -s.Dot(eye), -u.Dot(eye), f.Dot(eye), 1);
 		}
 	}
 
