@@ -4,7 +4,7 @@ using Xunit;
 namespace Mellavia.Tests
 {
 	/// <summary>
-	/// Issue 9: the board's rules, on the dungeon's own board (Stage1 inside an EndlessMain, as the game builds it),
+	/// The board's rules, on the dungeon's own board (Stage1 inside an EndlessMain, as the game builds it),
 	/// with the game's settings, fed touches through the game's touch class and run by the board's Update.
 	/// </summary>
 	public class BoardTest

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Jobs 1-3 and 13: logos, save check and creation, title, and the save read back by the next run.</summary>
+	/// <summary>Logos, save check and creation, title, and the save read back by the next run.</summary>
 	public class BootTest
 	{
 		const string SkipLogos = "60 down 640 360\n62 up 640 360\n";

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Job 7: boss attack from mode select, its intro and fight, and the best score and time saved on a clear.</summary>
+	/// <summary>Boss attack from mode select, its intro and fight, and the best score and time saved on a clear.</summary>
 	public class BossAttackTest
 	{
 		[Fact]

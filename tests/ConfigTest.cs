@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Job 12: config's BGM off stops the music and is saved; the mirror setting moves the board.</summary>
+	/// <summary>Config's BGM off stops the music and is saved; the mirror setting moves the board.</summary>
 	public class ConfigTest
 	{
 		[Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Jobs 5, 8 and 10: the Normal dungeon (a hero beaten), the result screen after a game over, and pause.</summary>
+	/// <summary>The Normal dungeon (a hero beaten), the result screen after a game over, and pause.</summary>
 	public class DungeonTest
 	{
 		// logos skipped, Normal, stage 1; the intro runs out by itself, the maou's messages then wait for touches

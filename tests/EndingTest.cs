@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Job 9: the ending after the last hero of a Normal run (stage 10's boss), which sets isOpen.</summary>
+	/// <summary>The ending after the last hero of a Normal run (stage 10's boss), which sets isOpen.</summary>
 	public class EndingTest
 	{
 		[Fact]

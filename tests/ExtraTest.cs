@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Job 6: the Extra dungeon, open once heroNum reaches 100: stage 1 starts at hero row 0, 90 s a hero, its own hi-score.</summary>
+	/// <summary>The Extra dungeon, open once heroNum reaches 100: stage 1 starts at hero row 0, 90 s a hero, its own hi-score.</summary>
 	public class ExtraTest
 	{
 		[Fact]

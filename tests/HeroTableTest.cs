@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Issue 7: the CSV reader's rules, read through EndlessInfo as the game reads the hero table.</summary>
+	/// <summary>The CSV reader's rules, read through EndlessInfo as the game reads the hero table.</summary>
 	public class HeroTableTest
 	{
 		[Fact]

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Job 14: LANG=ja_JP picks the Japanese strings and font table, anything else the English ones.</summary>
+	/// <summary>LANG=ja_JP picks the Japanese strings and font table, anything else the English ones.</summary>
 	public class LanguageTest
 	{
 		[Theory]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Job 4: mode select's submenus open and Back returns; a locked stage or boss does nothing.</summary>
+	/// <summary>Mode select's submenus open and Back returns; a locked stage or boss does nothing.</summary>
 	public class ModeSelectTest
 	{
 		[Fact]

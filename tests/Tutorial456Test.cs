@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Job 11, tutorials 4-6: each, chosen from Training, plays its lessons to the clear, goes back to mode select and raises training.</summary>
+	/// <summary>Tutorials 4-6: each, chosen from Training, plays its lessons to the clear, goes back to mode select and raises training.</summary>
 	public class Tutorial456Test
 	{
 		const string SkipLogos = "60 down 640 360\n62 up 640 360\n";

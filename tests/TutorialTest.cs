@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Mellavia.Tests
 {
-	/// <summary>Job 11, tutorials 1-3: each plays its lessons to the clear, goes back to mode select and raises training.</summary>
+	/// <summary>Tutorials 1-3: each plays its lessons to the clear, goes back to mode select and raises training.</summary>
 	public class TutorialTest
 	{
 		const string SkipLogos = "60 down 640 360\n62 up 640 360\n";
