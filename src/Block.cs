@@ -50,15 +50,15 @@ namespace Mellavia
 		/// </summary>
 		static MonsterType[] blockTypeToMonsterType = new MonsterType[]
 		{
-			MonsterType.Lizard, //! BlockType.Element
-			MonsterType.Insect, //! BlockType.Moss
-			MonsterType.Moss,   //! BlockType.Insect
-			MonsterType.Element,//! BlockType.Lizard
-			MonsterType.Demon,  //! BlockType.Lilith
-			MonsterType.Golem,  //! BlockType.Demon
-			MonsterType.Lady,   //! BlockType.Golem
-			MonsterType.Dragon, //! BlockType.Lady
-			MonsterType.Lilith, //! BlockType.Dragon
+			MonsterType.Lizard, //! BlockType.Lizard
+			MonsterType.Insect, //! BlockType.Insect
+			MonsterType.Moss,   //! BlockType.Moss
+			MonsterType.Element,//! BlockType.Element
+			MonsterType.Demon,  //! BlockType.Demon
+			MonsterType.Golem,  //! BlockType.Golem
+			MonsterType.Lady,   //! BlockType.Lady
+			MonsterType.Dragon, //! BlockType.Dragon
+			MonsterType.Lilith, //! BlockType.Lilith
 			MonsterType.Dragon, //! BlockType.OrdealMaterial
 			MonsterType.Dragon, //! BlockType.OrdealMaterial	// Max に入る
 		};
