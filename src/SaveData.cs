@@ -193,8 +193,7 @@ namespace Mellavia
 			{
 				try
 				{
-					File.Delete(path);
-					File.Move(TEMP_FILE, path);
+					File.Move(TEMP_FILE, path, true);
 				}
 				catch(System.IO.IOException e)
 				{
@@ -218,7 +217,7 @@ namespace Mellavia
 			}
 			if (is_error_move)
 			{
-				if (File.Exists(path))
+				if (File.Exists(path) && new FileInfo(path).Length == 0)
 				{
 					File.Delete(path);							// ファイルを移動できなかった場合、ファイルは0byteで作成されているため削除
 				}
