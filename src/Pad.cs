@@ -416,11 +416,11 @@ namespace Mellavia
 		}
 		
 		/// <summary>
-		/// Routes the global pad to the disable-input instance, and puts the dummy in that slot.
+		/// Routes the global pad to the disable-input instance, and clears its input, as the dummy's is.
 		/// </summary>
 		public static void DisableInput() {
 			libdef.g_pPad = libdef.g_Pad = libdef.g_PadDisableInput;
-			libdef.g_PadDisableInput = libdef.g_PadDummy;
+			libdef.g_PadDisableInput.Reset();
 		}
 		
 		public static void EnableInput() {
