@@ -520,7 +520,7 @@ namespace Mellavia
         // 四元数から回転軸ベクトルとθを求める．
 
 
-        public static Vector4 VectorFromQuaternion(Vector4 q, float theta)
+        public static Vector4 VectorFromQuaternion(Vector4 q, out float theta)
         {
             var r = new Vector4();
             theta = Sce.PlayStation.Core.FMath.Acos(q.W) * 2.0f;
